@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Has no members, so adding it to an object adds no behaviour.
+/// </summary>
+public class ChatsManager : MonoBehaviour {
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class hideObjectAnim : MonoBehaviour {
+
+	public GameObject objectH;
+	public void hideObject()
+	{
+		objectH.SetActive (false);
+	}
+
+}
