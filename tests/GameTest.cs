@@ -1,0 +1,57 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game the way the player does (its scene list, the stand-in loop run as fast as the
+/// machine allows) with a fresh data folder for each test.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly string dataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+
+    protected GameTest()
+    {
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dataPath);
+        Engine.Reset();
+        Scenes.Register();
+    }
+
+    public virtual void Dispose()
+    {
+        Engine.Reset();
+        Directory.Delete(dataPath, true);
+    }
+
+    protected static void Load(string scene)
+    {
+        Engine.LoadSceneNow(scene);
+    }
+
+    protected static void RunSeconds(float seconds)
+    {
+        for (int i = 0; i < seconds * Engine.FrameRate; i++) Engine.Frame();
+    }
+
+    /// <summary>Runs frames until the condition holds, giving the socket real time to answer.</summary>
+    protected static void RunUntil(Func<bool> condition, int timeoutMs = 10000)
+    {
+        var clock = System.Diagnostics.Stopwatch.StartNew();
+        while (!condition())
+        {
+            Assert.True(clock.ElapsedMilliseconds < timeoutMs, "timed out waiting");
+            Engine.Frame();
+            Thread.Sleep(1);
+        }
+    }
+
+    protected static T Find<T>(string objectName)
+    {
+        return GameObject.Find(objectName).GetComponent<T>();
+    }
+}
