@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using SocketIO;
 using UnityEngine;
 
 /// <summary>
@@ -11,13 +14,27 @@ public static class Scenes
     {
         Engine.RegisterScene("CS_Loading", Loading);
         Engine.RegisterScene("CS_MainMenu", MainMenu);
+        Engine.RegisterScene("CS_MainOnline", MainOnline);
+        Engine.RegisterScene("CS_ConnectBluetooth", ConnectBluetooth);
+        Engine.RegisterScene("CS_SelectQuestionBluetoth", SelectQuestionBluetooth);
+        Engine.RegisterScene("CS_GamePlayBluetoth", () => { });
     }
 
-    static GameObject Root(string name, params System.Type[] components)
+    static GameObject Root(string name, params Type[] components)
     {
         var go = new GameObject(name);
-        foreach (System.Type t in components) go.AddComponent(t);
+        foreach (Type t in components) go.AddComponent(t);
         return go;
+    }
+
+    static TextAsset QuestionDB()
+    {
+        return new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "questions.xml")));
+    }
+
+    static void Wheel()
+    {
+        Root("Wheel", typeof(SpiningManager)).GetComponent<SpiningManager>().section = 8;
     }
 
     static void Loading()
@@ -30,6 +47,28 @@ public static class Scenes
 
     static void MainMenu()
     {
-        Root("Main Camera", typeof(Menu));
+        Root("Main Camera", typeof(Menu), typeof(AdsScript), typeof(BazaarIABEventListener));
+        Wheel();
+    }
+
+    static void MainOnline()
+    {
+        GameObject socket = Root("SocketIO", typeof(SocketIOComponent), typeof(Network));
+        socket.GetComponent<SocketIOComponent>().url = Environment.GetEnvironmentVariable("GAME_SERVER_URL") ?? "http://127.0.0.1:3000";
+        GameObject camera = Root("Main Camera", typeof(MenuOnline), typeof(MatchManager), typeof(AdsOnline), typeof(FriendsManager),
+            typeof(RankManager), typeof(ReqMatchManager), typeof(AvatarStoreManager), typeof(EventManager), typeof(ShowStateCity),
+            typeof(BazaarIABEventListener));
+        camera.GetComponent<MenuOnline>().questionDB = QuestionDB();
+        Wheel();
+    }
+
+    static void ConnectBluetooth()
+    {
+        Root("BluetoothConnect", typeof(connectBluetooth));
+    }
+
+    static void SelectQuestionBluetooth()
+    {
+        Root("BluetoothQuestion", typeof(TriviaQuizGame.BluetoothQuestion)).GetComponent<TriviaQuizGame.BluetoothQuestion>().questionDB = QuestionDB();
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
 using UnityEngine;
@@ -18,6 +19,7 @@ public class CoiGemScript : MonoBehaviour
 
     private const string userFile = ".[dufv6p^#9o=XZ=#%(_.dat";
     private const string gameFile = ".[dufw6p^#9o=XZ=#%(_.dat";
+    private const string onlineFile = ".]dxrW4#^PQ4=ZX=#%(_.dat";
 
     private static readonly JsonSerializerOptions jsonOptions = new JsonSerializerOptions { IncludeFields = true };
 
@@ -32,6 +34,16 @@ public class CoiGemScript : MonoBehaviour
         public int level, countLevel, question3, question4, question5, question6, question7;
         public string currentDay;
         public string[] trueAnswer, falseAnswer, skipAnswer, bluetoothAnswer;
+    }
+
+    private class OnlineData
+    {
+        public string username, password;
+        public int gemOnline;
+        public Dictionary<string, Match> matches;
+        public long lastRequestfr, lastRequestmtch;
+        public int lastEvent;
+        public Dictionary<string, eventItem> allEvent;
     }
 
     void Start()
@@ -101,9 +113,70 @@ public class CoiGemScript : MonoBehaviour
         GlobalDataScript.bluetoothAnswer = data.bluetoothAnswer;
     }
 
+    public void saveUserDataOnline()
+    {
+        writeFile(onlineFile, new OnlineData
+        {
+            username = usernameFun,
+            password = passwordFun,
+            gemOnline = GemOnFun,
+            matches = OnlineGameControl.Matches,
+            lastRequestfr = OnlineGameControl.lastRequestfr,
+            lastRequestmtch = OnlineGameControl.lastRequestmtch,
+            lastEvent = OnlineGameControl.lastEvent,
+            allEvent = OnlineGameControl.allEvent
+        });
+    }
+
+    public void checkFileUserOnline()
+    {
+        OnlineData data = readFile<OnlineData>(onlineFile);
+        if (data == null)
+        {
+            saveUserDataOnline();
+            return;
+        }
+        usernameFun = data.username;
+        passwordFun = data.password;
+        GemOnFun = data.gemOnline;
+        OnlineGameControl.Matches = data.matches;
+        OnlineGameControl.lastRequestfr = data.lastRequestfr;
+        OnlineGameControl.lastRequestmtch = data.lastRequestmtch;
+        OnlineGameControl.lastEvent = data.lastEvent;
+        OnlineGameControl.allEvent = data.allEvent;
+    }
+
     public void sendAnalytics(string name, string parameter, string value)
     {
         FirebaseAnalytics.LogEvent(name, parameter, value);
+    }
+
+    public void Discovery()
+    {
+    }
+
+    public void searchNewDevice()
+    {
+    }
+
+    public void searchPairedDevice()
+    {
+    }
+
+    public void joinFun(string address)
+    {
+    }
+
+    public void stopThread()
+    {
+    }
+
+    public void sendStringBluetooth(string text)
+    {
+    }
+
+    public void disableBlueTooth()
+    {
     }
 
     private static void writeFile(string file, object data)

@@ -136,7 +136,7 @@ public partial class MenuOnline : MonoBehaviour {
                             // The CHK field is an encrypted check value built from fixed text
                             // wrapped around username plus password; the server must build the
                             // same string, so the order of the parts cannot change.
-                            jsonObject.AddField("CHK", this.encrypt("r3M<" + username + password + "YO0t"));
+                            jsonObject.AddField("CHK", encrypt("r3M<" + username + password + "YO0t"));
                             socket.Emit("logusr",jsonObject);
                         }
                     }

@@ -41,7 +41,7 @@ public partial class MenuOnline : MonoBehaviour
             gamesObjects[0].GetChild(2).GetComponent<Image>().sprite = Resources.Load<Sprite>("Avatar/" + OnlineGameControl.curMatch.avatarP2);
             // The opponent's name is passed through faConvert3 before it is shown, the same as the
             // fixed result labels.
-            gamesObjects[0].GetChild(3).GetComponent<Text>().text = System.Collections.Fa.faConvert3(OnlineGameControl.curMatch.usernameP2);
+            gamesObjects[0].GetChild(3).GetComponent<Text>().text = Fa.faConvert3(OnlineGameControl.curMatch.usernameP2);
 
 
             // The VIP badge follows vipP2 and is set both on and off, so it never carries over
@@ -149,12 +149,12 @@ public partial class MenuOnline : MonoBehaviour
                     // else, including an empty or null winner, shows the second label.
                     if (OnlineGameControl.curMatch.winner == OnlineGameControl.username)
                     {
-                        gamesObjects[1].GetChild(7).GetChild(0).GetChild(0).GetComponent<Text>().text = System.Collections.Fa.faConvert3("بردی");
+                        gamesObjects[1].GetChild(7).GetChild(0).GetChild(0).GetComponent<Text>().text = Fa.faConvert3("بردی");
 
                     }
                     else
                     {
-                        gamesObjects[1].GetChild(7).GetChild(0).GetChild(0).GetComponent<Text>().text = System.Collections.Fa.faConvert3("باختی");
+                        gamesObjects[1].GetChild(7).GetChild(0).GetChild(0).GetComponent<Text>().text = Fa.faConvert3("باختی");
 
                     }
 

@@ -50,6 +50,19 @@ public abstract class GameTest : IDisposable
         }
     }
 
+    /// <summary>From the splash through the main menu's online button, as a user would; returns the online menu once connected.</summary>
+    protected static MenuOnline StartOnline()
+    {
+        TestServer.EnsureStarted();
+        Load("CS_Loading");
+        RunSeconds(2.6f);
+        Find<Menu>("Main Camera").go2online();
+        Engine.Frame();
+        var menu = Find<MenuOnline>("Main Camera");
+        RunUntil(() => !menu.wait_object.activeSelf);
+        return menu;
+    }
+
     protected static T Find<T>(string objectName)
     {
         return GameObject.Find(objectName).GetComponent<T>();

@@ -14,10 +14,15 @@ namespace UnityEngine
         string objectName = "";
         internal bool destroyed;
 
+        /// <summary>A component's name is its GameObject's, as in Unity.</summary>
         public string name
         {
-            get { return objectName; }
-            set { objectName = value ?? ""; }
+            get { return this is Component c && c.go != null ? c.go.name : objectName; }
+            set
+            {
+                if (this is Component c && c.go != null) c.go.name = value;
+                else objectName = value ?? "";
+            }
         }
 
         /// <summary>Destroys a GameObject (or a component's GameObject) at the end of the frame.</summary>
@@ -77,7 +82,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool activeSelf = true;
+        internal bool selfActive = true;
         internal bool keep;
         /// <summary>Stands where a scene would have supplied an object: missing children and components are added on use.</summary>
         internal bool placeholder;
@@ -98,16 +103,18 @@ namespace UnityEngine
 
         public Transform transform { get { return tr; } }
 
+        public bool activeSelf { get { return selfActive; } }
+
         public bool activeInHierarchy
         {
-            get { return !destroyed && activeSelf && (tr.parent == null || tr.parent.gameObject.activeInHierarchy); }
+            get { return !destroyed && selfActive && (tr.parentTr == null || tr.parentTr.gameObject.activeInHierarchy); }
         }
 
         public void SetActive(bool value)
         {
-            if (activeSelf == value) return;
+            if (selfActive == value) return;
             bool was = activeInHierarchy;
-            activeSelf = value;
+            selfActive = value;
             if (was != activeInHierarchy) Engine.ActiveChanged(this, !was);
         }
 
@@ -151,7 +158,7 @@ namespace UnityEngine
             Transform old = tr;
             rt.go = this;
             rt.CopyFrom(old);
-            if (old.parent != null) old.parent.children[old.parent.children.IndexOf(old)] = rt;
+            if (old.parentTr != null) old.parentTr.children[old.parentTr.children.IndexOf(old)] = rt;
             foreach (Transform child in old.children) child.parentTr = rt;
             components[components.IndexOf(old)] = rt;
             tr = rt;
@@ -161,7 +168,7 @@ namespace UnityEngine
         {
             var copy = new GameObject(name.EndsWith("(Clone)") || parent != null ? name : name + "(Clone)");
             map[this] = copy;
-            copy.activeSelf = activeSelf;
+            copy.selfActive = selfActive;
             copy.placeholder = placeholder;
             copy.owner = owner;
             if (tr is RectTransform) copy.ReplaceTransform(new RectTransform());
@@ -199,6 +206,7 @@ namespace UnityEngine
 
         public T GetComponent<T>()
         {
+            if (destroyed) throw new MissingReferenceException("The object of type " + GetType().Name + " has been destroyed but you are still trying to access it.");
             return go.GetComponent<T>();
         }
 
@@ -334,5 +342,10 @@ namespace UnityEngine
     public class UnityException : Exception
     {
         public UnityException(string message) : base(message) { }
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message) { }
     }
 }

@@ -1,0 +1,32 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+
+/// <summary>
+/// The stand-in game server (node stubs/server/server.js) on a free port, started once for the
+/// test run; GAME_SERVER_URL points the game at it.
+/// </summary>
+public static class TestServer
+{
+    static Process server;
+
+    public static void EnsureStarted()
+    {
+        if (server != null) return;
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+        listener.Stop();
+        string root = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(root, "stubs", "server", "server.js"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
+        var start = new ProcessStartInfo("node", Path.Combine(root, "stubs", "server", "server.js")) { RedirectStandardOutput = true };
+        start.Environment["PORT"] = port.ToString();
+        server = Process.Start(start);
+        string line = server.StandardOutput.ReadLine();
+        if (line == null || !line.Contains("listening")) throw new InvalidOperationException("the stand-in server did not start: " + line);
+        AppDomain.CurrentDomain.ProcessExit += (s, e) => server.Kill();
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port);
+    }
+}
