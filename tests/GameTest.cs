@@ -20,12 +20,40 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", dataPath);
         Engine.Reset();
         Scenes.Register();
+        ResetGameState();
+    }
+
+    /// <summary>A new run of the program starts with the game's statics as declared.</summary>
+    static void ResetGameState()
+    {
+        OnlineGameControl.username = "";
+        OnlineGameControl.typeUser = 1;
+        OnlineGameControl.coin = 500;
+        OnlineGameControl.gem = 0;
+        OnlineGameControl.vip = 0;
+        OnlineGameControl.haveVip = false;
+        OnlineGameControl.IDState = "23";
+        OnlineGameControl.IDCity = "0";
+        OnlineGameControl.IDAvatar = "1";
+        OnlineGameControl.allAvatar = new[] { "1" };
+        OnlineGameControl.lastEvent = 0;
+        OnlineGameControl.updateCity = false;
+        OnlineGameControl.curMatch = new Match();
+        OnlineGameControl.Matches = new System.Collections.Generic.Dictionary<string, Match>();
+        OnlineGameControl.allEvent.Clear();
+        OnlineGameControl.Avatars.Clear();
+        foreach (var list in new[] { OnlineGameControl.Freinds, OnlineGameControl.SearchFreinds, OnlineGameControl.reqFreinds,
+            OnlineGameControl.myreqFreinds, OnlineGameControl.blockFreinds, OnlineGameControl.myreqMatch, OnlineGameControl.requestMatch,
+            OnlineGameControl.dailyRank, OnlineGameControl.ostanRank, OnlineGameControl.cityRank, OnlineGameControl.countryRank, OnlineGameControl.awardRank })
+            list.Clear();
+        GlobalDataScript.scene = 1;
+        GlobalDataScript.bazaarOk = false;
     }
 
     public virtual void Dispose()
     {
         Engine.Reset();
-        Directory.Delete(dataPath, true);
+        if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
     }
 
     protected static void Load(string scene)

@@ -15,18 +15,31 @@ public static class TestServer
     public static void EnsureStarted()
     {
         if (server != null) return;
+        int port = FreePort();
+        server = Start(port);
+        AppDomain.CurrentDomain.ProcessExit += (s, e) => server.Kill();
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port);
+    }
+
+    public static int FreePort()
+    {
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
         int port = ((IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
+        return port;
+    }
+
+    /// <summary>A server process of its own on that port, ready when this returns.</summary>
+    public static Process Start(int port)
+    {
         string root = AppContext.BaseDirectory;
         while (!File.Exists(Path.Combine(root, "stubs", "server", "server.js"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
         var start = new ProcessStartInfo("node", Path.Combine(root, "stubs", "server", "server.js")) { RedirectStandardOutput = true };
         start.Environment["PORT"] = port.ToString();
-        server = Process.Start(start);
-        string line = server.StandardOutput.ReadLine();
+        Process process = Process.Start(start);
+        string line = process.StandardOutput.ReadLine();
         if (line == null || !line.Contains("listening")) throw new InvalidOperationException("the stand-in server did not start: " + line);
-        AppDomain.CurrentDomain.ProcessExit += (s, e) => server.Kill();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port);
+        return process;
     }
 }
