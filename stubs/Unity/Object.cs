@@ -158,6 +158,8 @@ namespace UnityEngine
             Transform old = tr;
             rt.go = this;
             rt.CopyFrom(old);
+            rt.parentTr = old.parentTr;
+            rt.children.AddRange(old.children);
             if (old.parentTr != null) old.parentTr.children[old.parentTr.children.IndexOf(old)] = rt;
             foreach (Transform child in old.children) child.parentTr = rt;
             components[components.IndexOf(old)] = rt;
