@@ -41,7 +41,7 @@ public static class Scenes
     {
         Root("Music", typeof(AudioSource), typeof(musicScript));
         Root("SoundSource", typeof(AudioSource), typeof(musicScript));
-        Root("CoiGem", typeof(CoiGemScript), typeof(musicScript));
+        Root("CoiGem", typeof(CoiGemScript), typeof(musicScript), typeof(BluetoothController));
         Root("Loader", typeof(loadScript));
     }
 

@@ -6,7 +6,8 @@ using Firebase.Analytics;
 
 /// <summary>
 /// The offline wallet and settings and the saved account, kept on the "CoiGem" object that lives
-/// across scenes. Each group is kept in its own file in Application.persistentDataPath.
+/// across scenes. Each group is kept in its own file in Application.persistentDataPath. It also
+/// drives the Bluetooth link.
 /// </summary>
 public class CoiGemScript : MonoBehaviour
 {
@@ -151,32 +152,45 @@ public class CoiGemScript : MonoBehaviour
         FirebaseAnalytics.LogEvent(name, parameter, value);
     }
 
+    /// <summary>The current activity, whose Bluetooth plugin links to the other phone; the plugin answers through UnitySendMessage (connectBluetooth, BluetoothController).</summary>
+    private static AndroidJavaObject activity()
+    {
+        return new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
+    }
+
     public void Discovery()
     {
+        activity().Call("Discovery");
     }
 
     public void searchNewDevice()
     {
+        activity().Call("searchNewDevice");
     }
 
     public void searchPairedDevice()
     {
+        activity().Call("searchPairedDevice");
     }
 
     public void joinFun(string address)
     {
+        activity().Call("joinFun", address);
     }
 
     public void stopThread()
     {
+        activity().Call("stopThread");
     }
 
     public void sendStringBluetooth(string text)
     {
+        activity().Call("sendStringBluetooth", text);
     }
 
     public void disableBlueTooth()
     {
+        activity().Call("disableBlueTooth");
     }
 
     private static void writeFile(string file, object data)

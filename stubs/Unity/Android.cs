@@ -1,7 +1,8 @@
 // Stand-in for Unity's Android bridge (AndroidJavaClass, AndroidJavaObject, AndroidJNI) and the
 // Java side it reaches: the current activity (with the app's own makeToast), intents and URIs.
 // Nothing runs on a phone here: a toast is printed as "toast: <text>", and startActivity prints
-// the intent it is given.
+// the intent it is given. The app's Bluetooth plugin (stubs/Bluetooth.cs) adds its methods to the
+// activity.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,6 +18,11 @@ namespace UnityEngine
         /// <summary>Methods of the app's own activity beyond makeToast and startActivity (its plugins), by name.</summary>
         internal static readonly Dictionary<string, Action<object[]>> activityMethods = new Dictionary<string, Action<object[]>>();
         static AndroidJavaObject activity;
+
+        static AndroidJavaObject()
+        {
+            BluetoothPlugin.Register(activityMethods);
+        }
 
         public AndroidJavaObject(string className, params object[] args)
         {

@@ -123,6 +123,20 @@ namespace UnityEngine
             return Engine.Objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
 
+        /// <summary>Calls the named method with the value on every script of this object that has one, as Unity does.</summary>
+        public void SendMessage(string methodName, object value)
+        {
+            bool received = false;
+            foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList())
+            {
+                MethodInfo m = b.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { value.GetType() }, null);
+                if (m == null) continue;
+                received = true;
+                Engine.Guard(() => m.Invoke(b, new[] { value }), b.GetType().Name + "." + methodName);
+            }
+            if (!received) Console.WriteLine("SendMessage " + methodName + " has no receiver!");
+        }
+
         public T GetComponent<T>()
         {
             foreach (Component c in components)
