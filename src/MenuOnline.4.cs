@@ -1691,9 +1691,9 @@ public partial class MenuOnline : MonoBehaviour {
                 break;
             case "dlFrIn":
                 //if deleteFr
-                if (OnlineGameControl.myreqFreinds.ContainsKey(e.data["US"].str))
+                if (OnlineGameControl.Freinds.ContainsKey(e.data["US"].str))
                 {
-                    OnlineGameControl.myreqFreinds.Remove(e.data["US"].str);
+                    OnlineGameControl.Freinds.Remove(e.data["US"].str);
                 }
                 break;
             case "denFrRq":
