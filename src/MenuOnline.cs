@@ -550,7 +550,7 @@ public partial class MenuOnline : MonoBehaviour
         if (GlobalDataScript.bazaarOk == true)
         {
             GlobalDataScript.scene = 3;
-            BazaarPlugin.BazaarIAB.purchaseProduct(s, Md5Sum("PAYLOAD_SALT_PLACEHOLDER#" + s));
+            BazaarPlugin.BazaarIAB.purchaseProduct(s, Md5Sum("PAYLOAD_SALT_PLACEHOLDER" + s));
         }
         else
         {
