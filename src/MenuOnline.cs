@@ -719,6 +719,11 @@ public partial class MenuOnline : MonoBehaviour
     }
     public void showAvatarStore()
     {
+        if (OnlineGameControl.Avatars.Count == 0)
+        {
+            readAvatarServer();
+            return;
+        }
         store_avatar.SetActive(true);
         OnlineGameControl.tempAvatar = OnlineGameControl.IDAvatar;
         GetComponent<AvatarStoreManager>().ReadAvatars();
