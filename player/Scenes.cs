@@ -59,6 +59,8 @@ public static class Scenes
             typeof(RankManager), typeof(ReqMatchManager), typeof(AvatarStoreManager), typeof(EventManager), typeof(ShowStateCity),
             typeof(BazaarIABEventListener));
         camera.GetComponent<MenuOnline>().questionDB = QuestionDB();
+        // The avatar store's last child is its confirm button.
+        camera.GetComponent<MenuOnline>().store_avatar.transform.GetChild(0);
         Wheel();
     }
 

@@ -37,6 +37,12 @@ public abstract class GameTest : IDisposable
         OnlineGameControl.IDAvatar = "1";
         OnlineGameControl.allAvatar = new[] { "1" };
         OnlineGameControl.lastEvent = 0;
+        OnlineGameControl.timegemVideo = 0;
+        OnlineGameControl.timecoinVideo = 0;
+        OnlineGameControl.videoAds = OnlineGameControl.nativeAds = OnlineGameControl.fullBanner = OnlineGameControl.standardBanner = 3;
+        OnlineGameControl.native3adivery = false;
+        OnlineGameControl.native4adivery = false;
+        OnlineGameControl.native5adivery = true;
         OnlineGameControl.updateCity = false;
         OnlineGameControl.curMatch = new Match();
         OnlineGameControl.Matches = new System.Collections.Generic.Dictionary<string, Match>();
