@@ -1773,13 +1773,13 @@ public partial class MenuOnline : MonoBehaviour {
                 UpdateGui(1);
                 newMatch(e);
                 break;
-            // The toast shows the CO field, the same field read as the coin balance above.
+            // My match request was accepted; the toast names the user who accepted it.
             case "OKRqMtc":
                 //okreqmatch
                 OnlineGameControl.coin = int.Parse(e.data["CO"].str);
                 UpdateGui(1);
                 newMatchRequest(e);
-                jo.Call("makeToast", "بازی جدید. کاربر " + e.data["CO"].str + " درخواست بازی شما را قبول کرد.");
+                jo.Call("makeToast", "بازی جدید. کاربر " + e.data["US"].str + " درخواست بازی شما را قبول کرد.");
 
                 break;
             // Opponent joined a match: name, avatar and VIP are filled in. VIP is only set to true
