@@ -30,13 +30,14 @@ public static class TestServer
         return port;
     }
 
-    /// <summary>A server process of its own on that port, ready when this returns.</summary>
-    public static Process Start(int port)
+    /// <summary>A server process of its own on that port, ready when this returns; config (JSON) replaces entries of its table.</summary>
+    public static Process Start(int port, string config = null)
     {
         string root = AppContext.BaseDirectory;
         while (!File.Exists(Path.Combine(root, "stubs", "server", "server.js"))) root = Path.GetDirectoryName(root.TrimEnd('/'));
         var start = new ProcessStartInfo("node", Path.Combine(root, "stubs", "server", "server.js")) { RedirectStandardOutput = true };
         start.Environment["PORT"] = port.ToString();
+        if (config != null) start.Environment["SERVER_CONFIG"] = config;
         Process process = Process.Start(start);
         string line = process.StandardOutput.ReadLine();
         if (line == null || !line.Contains("listening")) throw new InvalidOperationException("the stand-in server did not start: " + line);

@@ -93,6 +93,10 @@ const CONFIG = {
   BANNED_USERS: (process.env.BANNED_USERS || '').split(',').filter(Boolean), // answered with logban
 };
 
+// SERVER_CONFIG, a JSON object, replaces entries of the table, e.g. an offer or a shorter wait:
+// SERVER_CONFIG='{"OFFCO":"a>b>c>60","WHEEL_COOLDOWN_S":10}'.
+Object.assign(CONFIG, JSON.parse(process.env.SERVER_CONFIG || '{}'));
+
 // The server's own questions, served by GtQst. Each answer: [text, right?].
 const OWN_QUESTIONS = {
   '901': { text: 'پایتخت ایران کدام شهر است؟', time: 20, level: 1, age: 0,
