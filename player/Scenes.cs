@@ -61,6 +61,8 @@ public static class Scenes
         camera.GetComponent<MenuOnline>().questionDB = QuestionDB();
         // The avatar store's last child is its confirm button.
         camera.GetComponent<MenuOnline>().store_avatar.transform.GetChild(0);
+        // The custom offer panel's last child is its row of prize icons.
+        camera.GetComponent<MenuOnline>().fixUIObject[5].transform.GetChild(0);
         Wheel();
     }
 
