@@ -111,6 +111,7 @@ public class AccountTests : GameTest
     [Fact]
     public void ALaterStartLogsInByItselfAndAReconnectLogsInAgain()
     {
+        TestServer.EnsureStarted();
         int port = TestServer.FreePort();
         string url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
         var server = TestServer.Start(port);

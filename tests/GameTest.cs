@@ -54,6 +54,15 @@ public abstract class GameTest : IDisposable
             list.Clear();
         GlobalDataScript.scene = 1;
         GlobalDataScript.bazaarOk = false;
+        GlobalDataScript.sound = true;
+        GlobalDataScript.music = true;
+        GlobalDataScript.level = 1;
+        GlobalDataScript.countLevel = 0;
+        GlobalDataScript.question3 = GlobalDataScript.question4 = GlobalDataScript.question5 = GlobalDataScript.question6 = GlobalDataScript.question7 = 0;
+        GlobalDataScript.currentDay = "";
+        GlobalDataScript.trueAnswer = new string[] { };
+        GlobalDataScript.falseAnswer = new string[] { };
+        GlobalDataScript.skipAnswer = new string[] { };
     }
 
     public virtual void Dispose()

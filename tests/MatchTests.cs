@@ -481,6 +481,7 @@ public class MatchTests : GameTest
     [Fact]
     public void PlayingAMatchTheServerNoLongerHasRemovesIt()
     {
+        TestServer.EnsureStarted();
         int port = TestServer.FreePort();
         string url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
         var server = TestServer.Start(port);
