@@ -63,7 +63,22 @@ public static class Scenes
         camera.GetComponent<MenuOnline>().store_avatar.transform.GetChild(0);
         // The custom offer panel's last child is its row of prize icons.
         camera.GetComponent<MenuOnline>().fixUIObject[5].transform.GetChild(0);
+        Chat(camera.GetComponent<MenuOnline>().chatshow_obj);
         Wheel();
+    }
+
+    /// <summary>
+    /// The chat panel: its chatManager draws into the panel's list (the child 0/0 that MenuOnline
+    /// clears and searches), from a hidden bubble template whose parts are its children.
+    /// </summary>
+    static void Chat(GameObject panel)
+    {
+        chatManager chat = panel.AddComponent<chatManager>();
+        chat.content = panel.transform.GetChild(0).GetChild(0);
+        ChatListObject bubble = chat.chatBarPrefab.AddComponent<ChatListObject>();
+        foreach (Component part in new Component[] { bubble.parentText, bubble.chatbarImage, bubble.childText, bubble.userImage, bubble.childTextTime })
+            part.transform.SetParent(chat.chatBarPrefab.transform);
+        chat.chatBarPrefab.SetActive(false);
     }
 
     static void ConnectBluetooth()
