@@ -2490,7 +2490,6 @@ public partial class MenuOnline : MonoBehaviour {
                         OnlineGameControl.curMatch.messages = matchChat.messages;
                         OnlineGameControl.curMatch.newMessageD = 0;
                         OnlineGameControl.curMatch.dtlastMessage = lastDate;
-                        matchChat.newMessage = 0;
                         showListMessage();
                     }
                     coiGem.saveUserDataOnline();
