@@ -47,6 +47,7 @@ public abstract class GameTest : IDisposable
         OnlineGameControl.curMatch = new Match();
         OnlineGameControl.Matches = new System.Collections.Generic.Dictionary<string, Match>();
         OnlineGameControl.allEvent.Clear();
+        OnlineGameControl.messageUpdated.Clear();
         OnlineGameControl.Avatars.Clear();
         foreach (var list in new[] { OnlineGameControl.Freinds, OnlineGameControl.SearchFreinds, OnlineGameControl.reqFreinds,
             OnlineGameControl.myreqFreinds, OnlineGameControl.blockFreinds, OnlineGameControl.myreqMatch, OnlineGameControl.requestMatch,
