@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -6,24 +5,11 @@ using Xunit;
 
 public class AccountTests : GameTest
 {
-    static string NewName() { return "user" + Guid.NewGuid().ToString("N").Substring(0, 8); }
-
-    static void Register(MenuOnline menu, string name, string email = "")
-    {
-        menu.Usernametext.text = name;
-        menu.Passwordtext.text = "secret1";
-        menu.rePasswordtext.text = "secret1";
-        menu.Emailtext.text = email;
-        menu.register();
-    }
-
     [Fact]
     public void RegisterLogsInSavesTheAccountAndShowsTheProfile()
     {
-        MenuOnline menu = StartOnline();
         string name = NewName();
-        Register(menu, name);
-        RunUntil(() => OnlineGameControl.username == name);
+        MenuOnline menu = SignedUp(name);
         RunUntil(() => menu.allUsername[0].text == Fa.faConvert3(name));
         Assert.Equal("500", menu.allCoin[0].text);
         Assert.Contains(name, File.ReadAllText(Path.Combine(dataPath, ".]dxrW4#^PQ4=ZX=#%(_.dat")));
@@ -39,7 +25,7 @@ public class AccountTests : GameTest
         menu.Usernametext.text = "short";
         menu.register();
         Assert.False(MenuOnline.ShowWait);
-        Register(menu, name);
+        SubmitRegistration(menu, name);
         Assert.True(MenuOnline.ShowWait);
         RunUntil(() => menu.text_message.text == Fa.faConvert3("این نام کاربری قبلاً استفاده شده است."));
         Assert.NotEqual(name, OnlineGameControl.username);
@@ -111,53 +97,23 @@ public class AccountTests : GameTest
     [Fact]
     public void ALaterStartLogsInByItselfAndAReconnectLogsInAgain()
     {
-        TestServer.EnsureStarted();
-        int port = TestServer.FreePort();
-        string url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
-        var server = TestServer.Start(port);
-        try
+        using (var server = new OwnServer())
         {
-            Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port);
-            MenuOnline menu = StartOnline();
             string name = NewName();
-            Register(menu, name);
-            RunUntil(() => OnlineGameControl.username == name);
-
-            menu.go2menu();
-            RunSeconds(0.1f);
-            OnlineGameControl.username = "";
-            Find<Menu>("Main Camera").go2online();
-            Engine.Frame();
-            menu = Find<MenuOnline>("Main Camera");
-            RunUntil(() => OnlineGameControl.username == name && menu.allUsername[0].text == Fa.faConvert3(name));
+            MenuOnline menu = SignedUp(name);
+            menu = ComeBack(menu, name);
 
             // The server goes away and comes back; the socket reconnects and the game logs in again.
-            server.Kill();
-            server.WaitForExit();
-            server = TestServer.Start(port);
-            using (var same = new Peer(name))
-            {
-                same.Emit("regusr", new { US = name, PW = "secret1", EM = "", OS = "31", CT = "0", CO = 0, GM = 0, LF = 0, CHK = "" });
-                same.Expect("OKRG");
-            }
-            menu.waitDisconnect.SetActive(true);
-            RunUntil(() => !menu.waitDisconnect.activeSelf, 15000);
+            server.Restart(menu, name);
             Assert.Equal("CS_MainOnline", Engine.ActiveScene);
-        }
-        finally
-        {
-            server.Kill();
-            Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
         }
     }
 
     [Fact]
     public void ChangePasswordSavesTheNewOne()
     {
-        MenuOnline menu = StartOnline();
         string name = NewName();
-        Register(menu, name);
-        RunUntil(() => OnlineGameControl.username == name);
+        MenuOnline menu = SignedUp(name);
         menu.passOldtext.text = "secret1";
         menu.passNewtext.text = "secret9";
         menu.rePassNewtext.text = "secret9";
@@ -193,10 +149,8 @@ public class AccountTests : GameTest
             peer.Emit("regusr", new { US = NewName(), PW = "secret1", EM = taken, OS = "31", CT = "0", CO = 0, GM = 0, LF = 0, CHK = "" });
             peer.Expect("OKRG");
         }
-        MenuOnline menu = StartOnline();
         string name = NewName();
-        Register(menu, name);
-        RunUntil(() => OnlineGameControl.username == name);
+        MenuOnline menu = SignedUp(name);
         menu.defaultOstanCity();
         var places = Find<ShowStateCity>("Main Camera");
         places.ShowListState();

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -7,37 +6,17 @@ using Xunit;
 
 public class ChatTests : GameTest
 {
-    static string NewName() { return "user" + Guid.NewGuid().ToString("N").Substring(0, 8); }
-
     static Dictionary<string, string> Search(Peer peer)
     {
         peer.Emit("RandMtch", new { CHK = "" });
         return peer.Expect("OKRnMtc");
     }
 
-    /// <summary>Other tests may leave a random match waiting: two players take them all, so the game's search waits for its Peer.</summary>
-    static void EmptyRandomQueue()
-    {
-        using (Peer first = Peer.Registered(NewName()))
-        using (Peer second = Peer.Registered(NewName()))
-        {
-            while (Search(first)["AV"] != "0") { }
-            Search(second);
-        }
-    }
-
     /// <summary>A new account starts a random match and waits on its match screen; returns the menu.</summary>
     static MenuOnline StartSearch()
     {
         EmptyRandomQueue();
-        MenuOnline menu = StartOnline();
-        string name = NewName();
-        menu.Usernametext.text = name;
-        menu.Passwordtext.text = "secret1";
-        menu.rePasswordtext.text = "secret1";
-        menu.Emailtext.text = "";
-        menu.register();
-        RunUntil(() => OnlineGameControl.username == name);
+        MenuOnline menu = SignedUp();
         menu.startGameSearch();
         RunUntil(() => OnlineGameControl.curMatch.idm != null);
         // The search panel stays five seconds before the match screen opens.
@@ -114,14 +93,11 @@ public class ChatTests : GameTest
             menu.sendMessage(menu.MesInput);
             RunUntil(() => OnlineGameControl.curMatch.messages.Length == 2);
 
-            menu.go2menu();
-            RunSeconds(0.1f);
-            peer.Emit("SnCht", new { IDM = idm, MS = "kojayi", NUM = 2 });
-            peer.Expect("OkInMs");
-            Find<Menu>("Main Camera").go2online();
-            Engine.Frame();
-            menu = Find<MenuOnline>("Main Camera");
-            RunUntil(() => menu.allUsername[0].text == Fa.faConvert3(name));
+            menu = ComeBack(menu, name, () =>
+            {
+                peer.Emit("SnCht", new { IDM = idm, MS = "kojayi", NUM = 2 });
+                peer.Expect("OkInMs");
+            });
             // What was shown is marked read: only the message sent while away is unread.
             Assert.Equal(1, OnlineGameControl.Matches[idm].newMessage);
 

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using BazaarPlugin;
 using UnityEngine;
@@ -8,18 +7,12 @@ using Xunit;
 
 public class EconomyTests : GameTest
 {
-    static string NewName() { return "eco" + Guid.NewGuid().ToString("N").Substring(0, 8); }
-
     /// <summary>A new account registered through the form (500 coins, 10 gems), its home screen drawn.</summary>
     static MenuOnline StartRegistered()
     {
         MenuOnline menu = StartOnline();
         string name = NewName();
-        menu.Usernametext.text = name;
-        menu.Passwordtext.text = "secret1";
-        menu.rePasswordtext.text = "secret1";
-        menu.Emailtext.text = "";
-        menu.register();
+        SubmitRegistration(menu, name);
         RunUntil(() => OnlineGameControl.username == name && menu.allCoin[0].text == "500");
         return menu;
     }
@@ -27,19 +20,12 @@ public class EconomyTests : GameTest
     /// <summary>What the stand-ins print while the action runs and a few frames after it.</summary>
     static string Printed(Action action, float seconds = 0.2f)
     {
-        TextWriter console = Console.Out;
-        var printed = new StringWriter();
-        Console.SetOut(printed);
-        try
+        using (var printed = new PrintedOutput())
         {
             action();
             RunSeconds(seconds);
+            return printed.Text;
         }
-        finally
-        {
-            Console.SetOut(console);
-        }
-        return printed.ToString();
     }
 
     /// <summary>The developer payload the game hands the store for that product.</summary>

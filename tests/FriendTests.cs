@@ -1,26 +1,34 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 public class FriendTests : GameTest
 {
-    static string NewName() { return "fr" + Guid.NewGuid().ToString("N").Substring(0, 8); }
+    static FriendsManager Friends() { return Find<FriendsManager>("Main Camera"); }
 
-    /// <summary>The online menu with a new account registered through the form.</summary>
-    static MenuOnline SignedUp(string name)
+    /// <summary>One of the lists (0 friends, 1 incoming, 2 outgoing, 3 blocked) drawn.</summary>
+    static FriendsManager ShowList(int list)
     {
-        MenuOnline menu = StartOnline();
-        menu.Usernametext.text = name;
-        menu.Passwordtext.text = "secret1";
-        menu.rePasswordtext.text = "secret1";
-        menu.Emailtext.text = "";
-        menu.register();
-        RunUntil(() => OnlineGameControl.username == name);
-        return menu;
+        FriendsManager fm = Friends();
+        fm.ReadFriends(list);
+        Engine.Frame();
+        return fm;
     }
 
-    static FriendsManager Friends() { return Find<FriendsManager>("Main Camera"); }
+    /// <summary>The incoming friend requests, opened as their button does (the badge cleared) and drawn.</summary>
+    static FriendsManager ShowIncoming(MenuOnline menu)
+    {
+        menu.go2newRequestFreind();
+        Engine.Frame();
+        return Friends();
+    }
+
+    /// <summary>The search box's text, searched.</summary>
+    static void Search(MenuOnline menu, string text)
+    {
+        menu.MesInput.text = text;
+        menu.searchUserForFreind(menu.MesInput);
+    }
 
     /// <summary>The row of that player in a list, once the frame has removed the rows it replaced.</summary>
     static Transform Row(Transform list, string name)
@@ -48,11 +56,17 @@ public class FriendTests : GameTest
         row.GetComponent<FreindRequestItem>().actionButton(action);
     }
 
+    /// <summary>A friend request from the peer to that player, stored by the server.</summary>
+    static void SendRequest(Peer peer, string to)
+    {
+        peer.Emit("ReqFr", new { US = to, CHK = "" });
+        peer.Expect("insrtReFr");
+    }
+
     /// <summary>A peer's friend request to the game's player, arrived as FrRqInc.</summary>
     static void RequestFrom(Peer peer, string me)
     {
-        peer.Emit("ReqFr", new { US = me, CHK = "" });
-        peer.Expect("insrtReFr");
+        SendRequest(peer, me);
         RunUntil(() => OnlineGameControl.reqFreinds.ContainsKey(peer.username));
     }
 
@@ -76,8 +90,7 @@ public class FriendTests : GameTest
             RequestFrom(asking, prefix + "me");
             FriendsManager fm = Friends();
             fm.showSearch();
-            menu.MesInput.text = prefix;
-            menu.searchUserForFreind(menu.MesInput);
+            Search(menu, prefix);
             RunUntil(() => fm.ListfriSearch.childCount == 2 && Row(fm.ListfriSearch, stranger.username) != null);
             Assert.Equal(16, Shown(Row(fm.ListfriSearch, stranger.username)));
             Transform row = Row(fm.ListfriSearch, asking.username);
@@ -93,18 +106,15 @@ public class FriendTests : GameTest
         string prefix = NewName();
         using (Peer.Registered(prefix + "s"))
         {
-            MenuOnline menu = SignedUp(NewName());
+            MenuOnline menu = SignedUp();
             FriendsManager fm = Friends();
             fm.showSearch();
-            menu.MesInput.text = prefix;
-            menu.searchUserForFreind(menu.MesInput);
+            Search(menu, prefix);
             RunUntil(() => fm.ListfriSearch.childCount == 1);
             MenuOnline.ShowWait = false;
-            menu.MesInput.text = "fr";
-            menu.searchUserForFreind(menu.MesInput);
+            Search(menu, "fr");
             Assert.False(MenuOnline.ShowWait);
-            menu.MesInput.text = "nobody" + prefix;
-            menu.searchUserForFreind(menu.MesInput);
+            Search(menu, "nobody" + prefix);
             RunUntil(() => fm.ListfriSearch.childCount == 0 && !MenuOnline.WaitPanelOff);
         }
     }
@@ -119,8 +129,7 @@ public class FriendTests : GameTest
             MenuOnline menu = SignedUp(prefix + "me");
             FriendsManager fm = Friends();
             fm.showSearch();
-            menu.MesInput.text = prefix + "t";
-            menu.searchUserForFreind(menu.MesInput);
+            Search(menu, prefix + "t");
             RunUntil(() => Row(fm.ListfriSearch, target.username) != null);
             Transform row = Row(fm.ListfriSearch, target.username);
             Click(row, 0);
@@ -134,8 +143,7 @@ public class FriendTests : GameTest
             RunUntil(() => OnlineGameControl.reqFreinds.ContainsKey(asking.username));
             Assert.True(menu.newRequestfr[0].activeSelf);
             Assert.Equal("1", menu.newRequestfr[0].transform.GetChild(0).GetComponent<Text>().text);
-            menu.go2newRequestFreind();
-            Engine.Frame();
+            ShowIncoming(menu);
             Assert.False(menu.newRequestfr[0].activeSelf);
             Assert.Equal(13, Shown(Row(fm.Listfri, asking.username)));
         }
@@ -147,7 +155,7 @@ public class FriendTests : GameTest
         using (Peer seen = Peer.Registered(NewName()))
         using (Peer opponent = Peer.Registered(NewName()))
         {
-            MenuOnline menu = SignedUp(NewName());
+            MenuOnline menu = SignedUp();
             menu.getProfileUser(seen.username);
             RunUntil(() => OnlineGameControl.usernameInfo == seen.username);
             menu.sendRequestFreind2();
@@ -155,10 +163,7 @@ public class FriendTests : GameTest
             seen.Expect("FrRqInc");
 
             // A friend challenge accepted puts the opponent on the match screen.
-            opponent.Emit("ReqMt", new { US = OnlineGameControl.username, CHK = "" });
-            RunUntil(() => OnlineGameControl.requestMatch.ContainsKey(opponent.username));
-            menu.requestMatchAck(opponent.username, 1);
-            RunUntil(() => OnlineGameControl.curMatch.usernameP2 == opponent.username);
+            AcceptChallenge(menu, opponent);
             menu.sendRequestFreind3();
             RunUntil(() => OnlineGameControl.myreqFreinds.ContainsKey(opponent.username));
             opponent.Expect("FrRqInc");
@@ -193,8 +198,7 @@ public class FriendTests : GameTest
             {
                 many.Emit("regusr", new { US = NewName(), PW = "secret1", EM = "", OS = "31", CT = "0", CO = 0, GM = 0, LF = 0, CHK = "" });
                 many.Expect("OKRG");
-                many.Emit("ReqFr", new { US = me, CHK = "" });
-                many.Expect("insrtReFr");
+                SendRequest(many, me);
             }
             RunUntil(() => OnlineGameControl.reqFreinds.Count > OnlineGameControl.limitReqFreind);
             MenuOnline.ShowWait = false;
@@ -217,9 +221,7 @@ public class FriendTests : GameTest
             string me = NewName();
             MenuOnline menu = SignedUp(me);
             RequestFrom(asking, me);
-            menu.go2newRequestFreind();
-            Engine.Frame();
-            FriendsManager fm = Friends();
+            FriendsManager fm = ShowIncoming(menu);
             Click(Row(fm.Listfri, asking.username), 2);
             RunUntil(() => OnlineGameControl.Freinds.ContainsKey(asking.username) && !menu.waitpanel.activeSelf);
             Assert.False(OnlineGameControl.reqFreinds.ContainsKey(asking.username));
@@ -238,9 +240,7 @@ public class FriendTests : GameTest
             MenuOnline menu = SignedUp(me);
             RequestFrom(refused, me);
             RequestFrom(blocked, me);
-            menu.go2newRequestFreind();
-            Engine.Frame();
-            FriendsManager fm = Friends();
+            FriendsManager fm = ShowIncoming(menu);
             Click(Row(fm.Listfri, refused.username), 3);
             RunUntil(() => !OnlineGameControl.reqFreinds.ContainsKey(refused.username) && !menu.waitpanel.activeSelf);
             Assert.False(OnlineGameControl.Freinds.ContainsKey(refused.username));
@@ -287,9 +287,7 @@ public class FriendTests : GameTest
             menu.sendRequestFreind(target.username);
             RunUntil(() => OnlineGameControl.myreqFreinds.ContainsKey(target.username) && !menu.waitpanel.activeSelf);
             target.Expect("FrRqInc");
-            FriendsManager fm = Friends();
-            fm.ReadFriends(2);
-            Engine.Frame();
+            FriendsManager fm = ShowList(2);
             Click(Row(fm.Listfri, target.username), 8);
             RunUntil(() => !OnlineGameControl.myreqFreinds.ContainsKey(target.username) && !menu.waitpanel.activeSelf);
             Assert.Null(Row(fm.Listfri, target.username));
@@ -309,9 +307,7 @@ public class FriendTests : GameTest
             string me = NewName();
             MenuOnline menu = SignedUp(me);
             BecomeFriends(menu, friend);
-            FriendsManager fm = Friends();
-            fm.ReadFriends(0);
-            Engine.Frame();
+            FriendsManager fm = ShowList(0);
             Assert.Equal(12, Shown(Row(fm.Listfri, friend.username)));
             Click(Row(fm.Listfri, friend.username), 6);
             RunUntil(() => !OnlineGameControl.Freinds.ContainsKey(friend.username) && !menu.waitpanel.activeSelf);
@@ -325,7 +321,7 @@ public class FriendTests : GameTest
     {
         using (Peer friend = Peer.Registered(NewName()))
         {
-            MenuOnline menu = SignedUp(NewName());
+            MenuOnline menu = SignedUp();
             BecomeFriends(menu, friend);
             friend.Emit("DelFrid", new { US = OnlineGameControl.username, CHK = "" });
             friend.Expect("dlFrOk");
@@ -343,22 +339,18 @@ public class FriendTests : GameTest
             string me = NewName();
             MenuOnline menu = SignedUp(me);
             BecomeFriends(menu, friend);
-            FriendsManager fm = Friends();
-            fm.ReadFriends(0);
-            Engine.Frame();
+            FriendsManager fm = ShowList(0);
             Click(Row(fm.Listfri, friend.username), 4);
             RunUntil(() => OnlineGameControl.blockFreinds.ContainsKey(friend.username) && !menu.waitpanel.activeSelf);
             Assert.False(OnlineGameControl.Freinds.ContainsKey(friend.username));
             Assert.Equal(me, friend.Expect("blFrIn")["US"]);
 
-            fm.ReadFriends(3);
-            Engine.Frame();
+            ShowList(3);
             Assert.Equal(15, Shown(Row(fm.Listfri, friend.username)));
             Click(Row(fm.Listfri, friend.username), 5);
             RunUntil(() => !OnlineGameControl.blockFreinds.ContainsKey(friend.username) && !menu.waitpanel.activeSelf);
             Assert.Null(Row(fm.Listfri, friend.username));
-            friend.Emit("ReqFr", new { US = me, CHK = "" });
-            friend.Expect("insrtReFr");
+            SendRequest(friend, me);
         }
     }
 
@@ -367,7 +359,7 @@ public class FriendTests : GameTest
     {
         using (Peer friend = Peer.Registered(NewName()))
         {
-            MenuOnline menu = SignedUp(NewName());
+            MenuOnline menu = SignedUp();
             BecomeFriends(menu, friend);
             friend.Emit("BlckFrid", new { US = OnlineGameControl.username, CHK = "" });
             friend.Expect("blFrOk");
@@ -380,7 +372,7 @@ public class FriendTests : GameTest
     {
         using (Peer seen = Peer.Registered(NewName()))
         {
-            MenuOnline menu = SignedUp(NewName());
+            MenuOnline menu = SignedUp();
             var ranks = Find<RankManager>("Main Camera");
             ranks.userInfo.SetActive(false);
             menu.getProfileUser(seen.username);
@@ -399,7 +391,7 @@ public class FriendTests : GameTest
     [Fact]
     public void AnUnknownProfileOnlyTakesTheWaitAway()
     {
-        MenuOnline menu = SignedUp(NewName());
+        MenuOnline menu = SignedUp();
         var ranks = Find<RankManager>("Main Camera");
         ranks.userInfo.SetActive(false);
         menu.getProfileUser("nobody" + NewName());
@@ -419,14 +411,11 @@ public class FriendTests : GameTest
         {
             using (Peer self = Peer.Registered(me))
             {
-                friend.Emit("ReqFr", new { US = me, CHK = "" });
-                friend.Expect("insrtReFr");
+                SendRequest(friend, me);
                 self.Emit("ReqFrAcN", new { US = friend.username, ST = 1, CHK = "" });
                 self.Expect("OKInFr");
-                asking.Emit("ReqFr", new { US = me, CHK = "" });
-                asking.Expect("insrtReFr");
-                self.Emit("ReqFr", new { US = asked.username, CHK = "" });
-                self.Expect("insrtReFr");
+                SendRequest(asking, me);
+                SendRequest(self, asked.username);
                 self.Emit("BlckFrid", new { US = blocked.username, CHK = "" });
                 self.Expect("blFrOk");
             }
@@ -442,8 +431,7 @@ public class FriendTests : GameTest
             GameObject[] menus = { fm.friendMenu, fm.requestMenu, fm.myrequestMenu, fm.blockMenu };
             for (int list = 0; list < 4; list++)
             {
-                fm.ReadFriends(list);
-                Engine.Frame();
+                ShowList(list);
                 Assert.Equal(1, fm.Listfri.childCount);
                 Transform row = Row(fm.Listfri, expected[list]);
                 Assert.Equal(12 + list, Shown(row));

@@ -111,4 +111,140 @@ public abstract class GameTest : IDisposable
     {
         return GameObject.Find(objectName).GetComponent<T>();
     }
+
+    /// <summary>A player name no other test uses on the shared server.</summary>
+    protected static string NewName() { return "user" + Guid.NewGuid().ToString("N").Substring(0, 8); }
+
+    /// <summary>Fills the register form with that name (password secret1, no email) and sends it.</summary>
+    protected static void SubmitRegistration(MenuOnline menu, string name)
+    {
+        menu.Usernametext.text = name;
+        menu.Passwordtext.text = "secret1";
+        menu.rePasswordtext.text = "secret1";
+        menu.Emailtext.text = "";
+        menu.register();
+    }
+
+    /// <summary>Registers that name through the form and waits until it is logged in.</summary>
+    protected static void Register(MenuOnline menu, string name)
+    {
+        SubmitRegistration(menu, name);
+        RunUntil(() => OnlineGameControl.username == name);
+    }
+
+    /// <summary>The online menu with a new account of that name registered through the form and logged in.</summary>
+    protected static MenuOnline SignedUp(string name)
+    {
+        MenuOnline menu = StartOnline();
+        Register(menu, name);
+        return menu;
+    }
+
+    /// <summary>The online menu with a new account of a new name registered and logged in.</summary>
+    protected static MenuOnline SignedUp() { return SignedUp(NewName()); }
+
+    /// <summary>Back to the main menu (whileAway runs there) and online again: the saved account logs in by itself.</summary>
+    protected static MenuOnline ComeBack(MenuOnline menu, string name, Action whileAway = null)
+    {
+        menu.go2menu();
+        RunSeconds(0.1f);
+        whileAway?.Invoke();
+        OnlineGameControl.username = "";
+        Find<Menu>("Main Camera").go2online();
+        Engine.Frame();
+        menu = Find<MenuOnline>("Main Camera");
+        RunUntil(() => OnlineGameControl.username == name && menu.allUsername[0].text == Fa.faConvert3(name));
+        return menu;
+    }
+
+    /// <summary>A challenge from the peer, listed among the game's incoming ones.</summary>
+    protected static void ChallengeFrom(Peer peer)
+    {
+        peer.Emit("ReqMt", new { US = OnlineGameControl.username, CHK = "" });
+        RunUntil(() => OnlineGameControl.requestMatch.ContainsKey(peer.username));
+    }
+
+    /// <summary>A challenge from the peer, accepted by the game: the match with the peer is on screen.</summary>
+    protected static Match AcceptChallenge(MenuOnline menu, Peer peer)
+    {
+        ChallengeFrom(peer);
+        menu.requestMatchAck(peer.username, 1);
+        RunUntil(() => OnlineGameControl.curMatch.usernameP2 == peer.username);
+        return OnlineGameControl.curMatch;
+    }
+
+    /// <summary>Leaves no random match of earlier tests waiting for a second player on the shared server.</summary>
+    protected static void EmptyRandomQueue()
+    {
+        using (Peer first = Peer.Registered(NewName()))
+        using (Peer second = Peer.Registered(NewName()))
+        {
+            do first.Emit("RandMtch", new { CHK = "" });
+            while (first.Expect("OKRnMtc")["AV"] != "0");
+            second.Emit("RandMtch", new { CHK = "" });
+            Assert.Equal(first.username, second.Expect("OKRnMtc")["US"]);
+        }
+    }
+
+    /// <summary>What the game and the stand-ins print (toasts, intents, ads) from its creation until it is disposed.</summary>
+    protected sealed class PrintedOutput : IDisposable
+    {
+        readonly TextWriter console = Console.Out;
+        readonly StringWriter printed = new StringWriter();
+        readonly TextWriter printer;
+
+        public PrintedOutput()
+        {
+            printer = TextWriter.Synchronized(printed);
+            Console.SetOut(printer);
+        }
+
+        public string Text
+        {
+            get { lock (printer) return printed.ToString(); }
+        }
+
+        public void Dispose()
+        {
+            Console.SetOut(console);
+        }
+    }
+
+    /// <summary>
+    /// A stand-in server of its own on a free port for one test, the game pointed at it; disposing it stops it
+    /// and points the game back at the shared one.
+    /// </summary>
+    protected sealed class OwnServer : IDisposable
+    {
+        readonly string url, config;
+        readonly int port;
+        System.Diagnostics.Process process;
+
+        public OwnServer(string config = null)
+        {
+            TestServer.EnsureStarted();
+            port = TestServer.FreePort();
+            url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
+            this.config = config;
+            process = TestServer.Start(port, config);
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port);
+        }
+
+        /// <summary>The server goes away and a fresh one comes back with only that account; returns once the game has reconnected.</summary>
+        public void Restart(MenuOnline menu, string name)
+        {
+            process.Kill();
+            process.WaitForExit();
+            process = TestServer.Start(port, config);
+            using (Peer.Registered(name)) { }
+            menu.waitDisconnect.SetActive(true);
+            RunUntil(() => !menu.waitDisconnect.activeSelf, 15000);
+        }
+
+        public void Dispose()
+        {
+            process.Kill();
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
+        }
+    }
 }

@@ -10,42 +10,18 @@ using Xunit;
 
 public class MatchTests : GameTest
 {
-    readonly TextWriter console = Console.Out;
-    readonly StringWriter printed = new StringWriter();
-    readonly TextWriter printer;
-
-    public MatchTests()
-    {
-        printer = TextWriter.Synchronized(printed);
-        Console.SetOut(printer);
-    }
+    readonly PrintedOutput printed = new PrintedOutput();
 
     public override void Dispose()
     {
-        Console.SetOut(console);
+        printed.Dispose();
         base.Dispose();
     }
-
-    static string NewName() { return "user" + Guid.NewGuid().ToString("N").Substring(0, 8); }
 
     /// <summary>Whether the game has shown that toast.</summary>
     bool Toasted(string text)
     {
-        lock (printer) return printed.ToString().Contains("toast: " + text);
-    }
-
-    /// <summary>The online menu with a new player registered and logged in.</summary>
-    static MenuOnline Online()
-    {
-        MenuOnline menu = StartOnline();
-        string name = NewName();
-        menu.Usernametext.text = name;
-        menu.Passwordtext.text = "secret1";
-        menu.rePasswordtext.text = "secret1";
-        menu.Emailtext.text = "";
-        menu.register();
-        RunUntil(() => OnlineGameControl.username == name);
-        return menu;
+        return printed.Text.Contains("toast: " + text);
     }
 
     static string Shown(Transform t) { return t.GetComponent<Text>().text; }
@@ -57,11 +33,7 @@ public class MatchTests : GameTest
     /// <summary>A challenge from the opponent, accepted by the game: the match is on screen with its questions loaded.</summary>
     static Match AcceptedChallenge(MenuOnline menu, Peer opponent)
     {
-        opponent.Emit("ReqMt", new { US = OnlineGameControl.username, CHK = "" });
-        RunUntil(() => OnlineGameControl.requestMatch.ContainsKey(opponent.username));
-        menu.requestMatchAck(opponent.username, 1);
-        RunUntil(() => OnlineGameControl.curMatch.usernameP2 == opponent.username);
-        Match m = OnlineGameControl.curMatch;
+        Match m = AcceptChallenge(menu, opponent);
         RunUntil(() => Loaded(m));
         return m;
     }
@@ -94,17 +66,19 @@ public class MatchTests : GameTest
             US = opponent.username, PW = "secret1", IDM = m.idm, CHK = "" });
     }
 
-    /// <summary>Leaves no random match of earlier tests waiting for a second player on the shared server.</summary>
-    static void EmptyRandomQueue()
+    /// <summary>A challenge from the game to the peer, listed among the game's outgoing ones.</summary>
+    static void Challenge(MenuOnline menu, Peer target)
     {
-        using (Peer first = Peer.Registered(NewName()))
-        using (Peer second = Peer.Registered(NewName()))
-        {
-            do first.Emit("RandMtch", new { CHK = "" });
-            while (first.Expect("OKRnMtc")["AV"] != "0");
-            second.Emit("RandMtch", new { CHK = "" });
-            Assert.Equal(first.username, second.Expect("OKRnMtc")["US"]);
-        }
+        menu.requestMatchSend(target.username);
+        RunUntil(() => OnlineGameControl.myreqMatch.ContainsKey(target.username));
+    }
+
+    /// <summary>The incoming challenges, opened as their button does (the badge cleared) and drawn; returns their list.</summary>
+    static Transform ShowRequests(MenuOnline menu)
+    {
+        menu.go2RequestMatch();
+        RunSeconds(0.1f);
+        return Find<ReqMatchManager>("Main Camera").Listfri;
     }
 
     static Transform Row(Transform list, string idm)
@@ -117,7 +91,7 @@ public class MatchTests : GameTest
     [Fact]
     public void RandomMatchWaitsForAnOpponentWhoThenJoins()
     {
-        MenuOnline menu = Online();
+        MenuOnline menu = SignedUp();
         EmptyRandomQueue();
         menu.startGameSearch();
         Assert.True(menu.searchGame.activeSelf);
@@ -175,13 +149,12 @@ public class MatchTests : GameTest
     [Fact]
     public void ChallengesFromAFriendRowAndAProfileCardReachTheirTargetsAndAnIncomingOneIsListed()
     {
-        MenuOnline menu = Online();
+        MenuOnline menu = SignedUp();
         using (Peer friend = Peer.Registered(NewName()))
         using (Peer other = Peer.Registered(NewName()))
         using (Peer challenger = Peer.Registered(NewName()))
         {
-            menu.requestMatchSend(friend.username);
-            RunUntil(() => OnlineGameControl.myreqMatch.ContainsKey(friend.username));
+            Challenge(menu, friend);
             Assert.Equal(OnlineGameControl.username, friend.Expect("MtRqInc")["US"]);
 
             menu.getProfileUser(other.username);
@@ -190,12 +163,9 @@ public class MatchTests : GameTest
             RunUntil(() => OnlineGameControl.myreqMatch.ContainsKey(other.username));
             Assert.Equal(OnlineGameControl.username, other.Expect("MtRqInc")["US"]);
 
-            challenger.Emit("ReqMt", new { US = OnlineGameControl.username, CHK = "" });
-            RunUntil(() => OnlineGameControl.requestMatch.ContainsKey(challenger.username));
+            ChallengeFrom(challenger);
             Assert.Equal("1", Shown(menu.newRequestmtch.transform.GetChild(0)));
-            menu.go2RequestMatch();
-            RunSeconds(0.1f);
-            Transform list = Find<ReqMatchManager>("Main Camera").Listfri;
+            Transform list = ShowRequests(menu);
             Assert.Equal(challenger.username, Shown(list.GetChild(0).GetChild(3)));
             Assert.Equal(1, list.childCount);
         }
@@ -204,7 +174,7 @@ public class MatchTests : GameTest
     [Fact]
     public void ChallengeIsRefusedWhenTheOtherAlreadyAskedAndPastTheLimitAVideoSendsIt()
     {
-        MenuOnline menu = Online();
+        MenuOnline menu = SignedUp();
         var challengers = new List<Peer>();
         try
         {
@@ -246,7 +216,7 @@ public class MatchTests : GameTest
     [Fact]
     public void RematchFromAFinishedMatchIsSentAndShownOnItsButtons()
     {
-        MenuOnline menu = Online();
+        MenuOnline menu = SignedUp();
         using (Peer opponent = Peer.Registered(NewName()))
         {
             Match m = AcceptedChallenge(menu, opponent);
@@ -266,15 +236,12 @@ public class MatchTests : GameTest
     [Fact]
     public void AcceptingAChallengeStartsTheMatchOnBothSides()
     {
-        MenuOnline menu = Online();
+        MenuOnline menu = SignedUp();
         using (Peer challenger = Peer.Registered(NewName()))
         using (Peer target = Peer.Registered(NewName()))
         {
-            challenger.Emit("ReqMt", new { US = OnlineGameControl.username, CHK = "" });
-            RunUntil(() => OnlineGameControl.requestMatch.ContainsKey(challenger.username));
-            menu.go2RequestMatch();
-            RunSeconds(0.1f);
-            Find<ReqMatchManager>("Main Camera").Listfri.GetChild(0).GetComponent<FreindRequestItem>().actionButton(21);
+            ChallengeFrom(challenger);
+            ShowRequests(menu).GetChild(0).GetComponent<FreindRequestItem>().actionButton(21);
             RunUntil(() => OnlineGameControl.Matches.Values.Any(x => x.usernameP2 == challenger.username));
             Assert.False(OnlineGameControl.requestMatch.ContainsKey(challenger.username));
             Assert.Equal(400, OnlineGameControl.coin);
@@ -283,8 +250,7 @@ public class MatchTests : GameTest
             Assert.True(OnlineGameControl.Matches.ContainsKey(pushed["IDM"]));
 
             // The game as the challenger.
-            menu.requestMatchSend(target.username);
-            RunUntil(() => OnlineGameControl.myreqMatch.ContainsKey(target.username));
+            Challenge(menu, target);
             target.Emit("stReqMt", new { US = OnlineGameControl.username, ST = 1, CHK = "" });
             target.Expect("OKRnMtc");
             RunUntil(() => OnlineGameControl.Matches.Values.Any(x => x.usernameP2 == target.username));
@@ -297,31 +263,26 @@ public class MatchTests : GameTest
     [Fact]
     public void RefusingOrCancellingAChallengeRemovesItOnBothSides()
     {
-        MenuOnline menu = Online();
+        MenuOnline menu = SignedUp();
         using (Peer challenger = Peer.Registered(NewName()))
         using (Peer target = Peer.Registered(NewName()))
         using (Peer refuser = Peer.Registered(NewName()))
         {
-            challenger.Emit("ReqMt", new { US = OnlineGameControl.username, CHK = "" });
-            RunUntil(() => OnlineGameControl.requestMatch.ContainsKey(challenger.username));
-            menu.go2RequestMatch();
-            RunSeconds(0.1f);
-            Find<ReqMatchManager>("Main Camera").Listfri.GetChild(0).GetComponent<FreindRequestItem>().actionButton(22);
+            ChallengeFrom(challenger);
+            ShowRequests(menu).GetChild(0).GetComponent<FreindRequestItem>().actionButton(22);
             Assert.Equal(OnlineGameControl.username, challenger.Expect("DenRqMt")["US"]);
             RunUntil(() => !OnlineGameControl.requestMatch.ContainsKey(challenger.username));
 
-            menu.requestMatchSend(target.username);
-            RunUntil(() => OnlineGameControl.myreqMatch.ContainsKey(target.username));
+            Challenge(menu, target);
             var requests = Find<ReqMatchManager>("Main Camera");
             requests.ReadRequests(1);
             RunSeconds(0.1f);
-            Transform card = requests.Listfri.Cast<Transform>().Single(t => t.name == target.username);
+            Transform card = Row(requests.Listfri, target.username);
             card.GetComponent<FreindRequestItem>().actionButton(23);
             Assert.Equal(OnlineGameControl.username, target.Expect("DlRqMt")["US"]);
             RunUntil(() => !OnlineGameControl.myreqMatch.ContainsKey(target.username));
 
-            menu.requestMatchSend(refuser.username);
-            RunUntil(() => OnlineGameControl.myreqMatch.ContainsKey(refuser.username));
+            Challenge(menu, refuser);
             refuser.Emit("stReqMt", new { US = OnlineGameControl.username, ST = 2, CHK = "" });
             refuser.Expect("DELRqMt");
             RunUntil(() => !OnlineGameControl.myreqMatch.ContainsKey(refuser.username));
@@ -332,7 +293,7 @@ public class MatchTests : GameTest
     [Fact]
     public void AcceptingFailsWhenAMatchIsUnfinishedOrTheChallengerHasNoCoins()
     {
-        MenuOnline menu = Online();
+        MenuOnline menu = SignedUp();
         using (Peer poor = Peer.Registered(NewName()))
         using (Peer rival = Peer.Registered(NewName()))
         {
@@ -367,7 +328,7 @@ public class MatchTests : GameTest
         var file = new XmlDocument();
         file.Load(Path.Combine(AppContext.BaseDirectory, "Data", "questions.xml"));
         var fileIds = file.GetElementsByTagName("IDQ").Cast<XmlNode>().Select(n => n.InnerText).ToList();
-        MenuOnline menu = Online();
+        MenuOnline menu = SignedUp();
         using (Peer opponent = Peer.Registered(NewName()))
         {
             Match m = AcceptedChallenge(menu, opponent);
@@ -391,7 +352,7 @@ public class MatchTests : GameTest
     [Fact]
     public void PlayingShowsEachQuestionTakesTheAnswersAndSavesThem()
     {
-        MenuOnline menu = Online();
+        MenuOnline menu = SignedUp();
         using (Peer opponent = Peer.Registered(NewName()))
         {
             Match m = AcceptedChallenge(menu, opponent);
@@ -427,7 +388,7 @@ public class MatchTests : GameTest
     [Fact]
     public void PlayingSecondEndsTheMatchWithTheResultOnBothSides()
     {
-        MenuOnline menu = Online();
+        MenuOnline menu = SignedUp();
         using (Peer opponent = Peer.Registered(NewName()))
         {
             Match m = AcceptedChallenge(menu, opponent);
@@ -454,7 +415,7 @@ public class MatchTests : GameTest
     [Fact]
     public void PlayingFirstWaitsThenTheOpponentsTurnShowsTheResultAndAResendGetsItAgain()
     {
-        MenuOnline menu = Online();
+        MenuOnline menu = SignedUp();
         using (Peer opponent = Peer.Registered(NewName()))
         {
             Match m = AcceptedChallenge(menu, opponent);
@@ -481,39 +442,20 @@ public class MatchTests : GameTest
     [Fact]
     public void PlayingAMatchTheServerNoLongerHasRemovesIt()
     {
-        TestServer.EnsureStarted();
-        int port = TestServer.FreePort();
-        string url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
-        var server = TestServer.Start(port);
-        try
+        using (var server = new OwnServer())
         {
-            Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port);
-            MenuOnline menu = Online();
+            MenuOnline menu = SignedUp();
             string name = OnlineGameControl.username;
             Match m;
             using (Peer opponent = Peer.Registered(NewName()))
                 m = AcceptedChallenge(menu, opponent);
 
-            server.Kill();
-            server.WaitForExit();
-            server = TestServer.Start(port);
-            using (var same = new Peer(name))
-            {
-                same.Emit("regusr", new { US = name, PW = "secret1", EM = "", OS = "31", CT = "0", CO = 0, GM = 0, LF = 0, CHK = "" });
-                same.Expect("OKRG");
-            }
-            menu.waitDisconnect.SetActive(true);
-            RunUntil(() => !menu.waitDisconnect.activeSelf, 15000);
+            server.Restart(menu, name);
 
             menu.go2gameplay();
             RunUntil(() => !OnlineGameControl.Matches.ContainsKey(m.idm));
             Assert.True(Toasted("مسابقه یافت نشد!"));
             Assert.False(menu.gameplay_obj.activeSelf);
-        }
-        finally
-        {
-            server.Kill();
-            Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
         }
     }
 
@@ -522,7 +464,7 @@ public class MatchTests : GameTest
     [Fact]
     public void MatchListRowsOpenTheirMatchAndTheOpponentsProfile()
     {
-        MenuOnline menu = Online();
+        MenuOnline menu = SignedUp();
         var list = Find<MatchManager>("Main Camera");
         using (Peer first = Peer.Registered(NewName()))
         using (Peer second = Peer.Registered(NewName()))
@@ -556,7 +498,7 @@ public class MatchTests : GameTest
     [Fact]
     public void GemsLeftAfterPlayAreSavedOnTheServer()
     {
-        MenuOnline menu = Online();
+        MenuOnline menu = SignedUp();
         Assert.Equal(10, OnlineGameControl.gem);
         menu.updateGem(7);
         RunUntil(() => menu.allGem[0].text == "7");

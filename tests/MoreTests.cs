@@ -8,18 +8,6 @@ using Xunit;
 /// <summary>Ranks, news, backup, rate dialog, settings, timers and leaving: what they share.</summary>
 public abstract class MoreTest : GameTest
 {
-    protected static string NewName() { return "user" + Guid.NewGuid().ToString("N").Substring(0, 8); }
-
-    protected static void Register(MenuOnline menu, string name)
-    {
-        menu.Usernametext.text = name;
-        menu.Passwordtext.text = "secret1";
-        menu.rePasswordtext.text = "secret1";
-        menu.Emailtext.text = "";
-        menu.register();
-        RunUntil(() => OnlineGameControl.username == name);
-    }
-
     /// <summary>Logs in by the form an account a Peer registered; waits until the profile shows it.</summary>
     protected static void Login(MenuOnline menu, string name)
     {
@@ -29,35 +17,15 @@ public abstract class MoreTest : GameTest
         RunUntil(() => OnlineGameControl.username == name && menu.allUsername[0].text == Fa.faConvert3(name));
     }
 
-    /// <summary>Back to the main menu and online again: the saved account logs in by itself.</summary>
-    protected static MenuOnline ComeBack(MenuOnline menu, string name)
-    {
-        menu.go2menu();
-        RunSeconds(0.1f);
-        OnlineGameControl.username = "";
-        Find<Menu>("Main Camera").go2online();
-        Engine.Frame();
-        menu = Find<MenuOnline>("Main Camera");
-        RunUntil(() => OnlineGameControl.username == name && menu.allUsername[0].text == Fa.faConvert3(name));
-        return menu;
-    }
-
     /// <summary>What the game prints (toasts, intents, links) while the loop runs until the condition holds.</summary>
     protected static string PrintedUntil(Action action, Func<string, bool> condition)
     {
-        TextWriter old = Console.Out;
-        var printed = new StringWriter();
-        Console.SetOut(TextWriter.Synchronized(printed));
-        try
+        using (var printed = new PrintedOutput())
         {
             action();
-            RunUntil(() => condition(printed.ToString()));
+            RunUntil(() => condition(printed.Text));
+            return printed.Text;
         }
-        finally
-        {
-            Console.SetOut(old);
-        }
-        return printed.ToString();
     }
 }
 
@@ -161,8 +129,7 @@ public class BackupTests : MoreTest
     [Fact]
     public void BackupIsRestoredIntoTheOfflineGameAndSaved()
     {
-        MenuOnline menu = StartOnline();
-        Register(menu, NewName());
+        MenuOnline menu = SignedUp();
         var coiGem = Find<CoiGemScript>("CoiGem");
         coiGem.CoiFun = 321;
         coiGem.GemFun = 12;
@@ -279,16 +246,10 @@ public class TimerTests : MoreTest
     [Fact]
     public void OfferWheelAndVideoCountdownsShowTheTimeAndEnd()
     {
-        TestServer.EnsureStarted();
-        int port = TestServer.FreePort();
-        string url = Environment.GetEnvironmentVariable("GAME_SERVER_URL");
-        var server = TestServer.Start(port, "{\"OFFCO\":\"a>b>c>3\",\"OFFCU\":\"t>1>0>2>d>4\",\"WHEEL_COOLDOWN_S\":3,\"COIN_VIDEO_COOLDOWN_S\":3}");
-        try
+        using (new OwnServer("{\"OFFCO\":\"a>b>c>3\",\"OFFCU\":\"t>1>0>2>d>4\",\"WHEEL_COOLDOWN_S\":3,\"COIN_VIDEO_COOLDOWN_S\":3}"))
         {
-            Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port);
-            MenuOnline menu = StartOnline();
             string name = NewName();
-            Register(menu, name);
+            MenuOnline menu = SignedUp(name);
             RunUntil(() => menu.timers[2].text == Fa.faConvertnum("00:00:02"));
             Assert.Equal(Fa.faConvert3(name), menu.allUsername[0].text);
             Assert.True(menu.fixUIObject[2].activeSelf);
@@ -313,11 +274,6 @@ public class TimerTests : MoreTest
             Assert.True(shop.btnVideo.GetComponent<Button>().interactable);
             Assert.Equal("50", shop.btnVideoText.text);
         }
-        finally
-        {
-            server.Kill();
-            Environment.SetEnvironmentVariable("GAME_SERVER_URL", url);
-        }
     }
 }
 
@@ -326,9 +282,8 @@ public class LeaveTests : MoreTest
     [Fact]
     public void GoingToTheMenuClosesTheSocketAndLoadsTheMainMenu()
     {
-        MenuOnline menu = StartOnline();
         string name = NewName();
-        Register(menu, name);
+        MenuOnline menu = SignedUp(name);
         menu.go2menu();
         RunSeconds(0.1f);
         Assert.Equal("CS_MainMenu", Engine.ActiveScene);
