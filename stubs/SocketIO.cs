@@ -68,7 +68,8 @@ namespace SocketIO
             if (client == null) return;
             SocketIOClient.SocketIO c = client;
             client = null;
-            c.DisconnectAsync().ContinueWith(_ => c.Dispose());
+            // What was sent before goes out first.
+            sending.ContinueWith(_ => c.DisconnectAsync()).Unwrap().ContinueWith(_ => c.Dispose());
         }
     }
 

@@ -131,7 +131,7 @@ public class ChatTests : GameTest
             var chat = menu.chatshow_obj.GetComponent<chatManager>();
             menu.go2chat();
             menu.MesInput.text = " hi <there> ";
-            menu.sendMessage(menu.MesInput);
+            Engine.Post(() => menu.sendMessage(menu.MesInput));
             Engine.Frame(); // the frame of the click, which finishes the bubble
             Assert.Equal("", menu.MesInput.text);
             Dictionary<string, string> received = peer.Expect("InInMs");

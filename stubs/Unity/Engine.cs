@@ -94,14 +94,17 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>One frame: posted actions, Start, Update, coroutines, end of frame, destroys, scene load.</summary>
+        /// <summary>
+        /// One frame: Start, Update, posted actions (input is handled during Update, as Unity's
+        /// event system does), coroutines, end of frame, destroys, scene load.
+        /// </summary>
         public static void Frame()
         {
-            while (posted.TryDequeue(out Action action)) Guard(action, "action");
             foreach (MonoBehaviour b in Behaviours().Where(b => !b.started).ToList())
                 if (Live(b) && !b.started) { b.started = true; Message(b, "Start"); }
             foreach (MonoBehaviour b in Behaviours().Where(b => b.started).ToList())
                 if (Live(b)) Message(b, "Update");
+            while (posted.TryDequeue(out Action action)) Guard(action, "action");
             foreach (Routine r in routines.ToList())
                 if (!r.atEndOfFrame && Time.time >= r.resumeAt) Step(r);
             foreach (Routine r in routines.Where(r => r.atEndOfFrame).ToList()) Step(r);
