@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -33,7 +34,7 @@ public static class Program
         Engine.Run(() => inputOpen, true);
     }
 
-    /// <summary>Carries out one typed action: Component.method [argument], Component.field = text, dump, scene NAME.</summary>
+    /// <summary>Carries out one typed action: [NAME/]Component.method [argument], [NAME/]Component.field = text, press NAME, dump, scene NAME.</summary>
     public static void Act(string action)
     {
         if (action == "dump")
@@ -46,6 +47,19 @@ public static class Program
             SceneManager.LoadScene(action.Substring(6).Trim());
             return;
         }
+        if (action.StartsWith("press "))
+        {
+            string pressed = action.Substring(6).Trim();
+            Button button = Loaded(pressed).OfType<Button>().FirstOrDefault();
+            if (button == null) Console.WriteLine("no active button " + pressed);
+            else Engine.Guard(() => button.onClick.Invoke(), action);
+            return;
+        }
+        // NAME/Component...: the component on the active object of that name.
+        int headEnd = action.IndexOfAny(new[] { ' ', '=' });
+        int slash = action.LastIndexOf('/', headEnd < 0 ? action.Length - 1 : headEnd);
+        string objectName = slash < 0 ? null : action.Substring(0, slash);
+        action = action.Substring(slash + 1);
         int dot = action.IndexOf('.');
         int eq = action.IndexOf('=');
         if (dot < 0)
@@ -54,11 +68,10 @@ public static class Program
             return;
         }
         string typeName = action.Substring(0, dot);
-        Component target = Engine.Objects.Where(o => o.activeInHierarchy)
-            .SelectMany(Engine.ComponentsOf).FirstOrDefault(c => c.GetType().Name == typeName);
+        Component target = Loaded(objectName).FirstOrDefault(c => c.GetType().Name == typeName);
         if (target == null)
         {
-            Console.WriteLine("no loaded component " + typeName);
+            Console.WriteLine("no loaded component " + (slash < 0 ? "" : objectName + "/") + typeName);
             return;
         }
         if (eq > dot)
@@ -81,6 +94,12 @@ public static class Program
         }
         object[] args = count == 0 ? new object[0] : new[] { Argument(target, method.GetParameters()[0].ParameterType, argument) };
         Engine.Guard(() => method.Invoke(target, args), typeName + "." + name);
+    }
+
+    /// <summary>The components of the active objects (of that name, unless it is null), in creation order.</summary>
+    static IEnumerable<Component> Loaded(string objectName)
+    {
+        return Engine.Objects.Where(o => o.activeInHierarchy && (objectName == null || o.name == objectName)).SelectMany(Engine.ComponentsOf);
     }
 
     static object Argument(Component target, Type type, string text)

@@ -64,6 +64,10 @@ public static class Scenes
         // The custom offer panel's last child is its row of prize icons.
         camera.GetComponent<MenuOnline>().fixUIObject[5].transform.GetChild(0);
         Chat(camera.GetComponent<MenuOnline>().chatshow_obj);
+        // Each row prefab carries the component that its buttons call.
+        camera.GetComponent<FriendsManager>().items.AddComponent<FreindRequestItem>();
+        camera.GetComponent<ReqMatchManager>().items.AddComponent<FreindRequestItem>();
+        camera.GetComponent<AvatarStoreManager>().items.AddComponent<AvatarItem>();
         Wheel();
     }
 

@@ -61,7 +61,7 @@ public class BluetoothTests : GameTest
         connectBluetooth connect = StartBluetooth();
         connect.AwayTeam();
         RunUntil(() => connect.Listbt.childCount == 1);
-        connect.Listbt.GetChild(0).GetComponent<Button>().onClick.Invoke();
+        Program.Act("press phone2");
         RunUntil(() => Engine.ActiveScene == "CS_SelectQuestionBluetoth");
         Engine.Frame();
         return host;

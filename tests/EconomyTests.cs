@@ -65,7 +65,7 @@ public class EconomyTests : GameTest
         Assert.True(Tile(store, "5").gameObject.activeSelf);
         Assert.True(Tile(store, "6").gameObject.activeSelf);
 
-        Tile(store, "5").GetComponent<AvatarItem>().buyAvatar();
+        Program.Act("5/AvatarItem.buyAvatar");
         RunUntil(() => OnlineGameControl.coin == 300);
         Assert.Contains("5", OnlineGameControl.allAvatar);
         Assert.False(Tile(store, "5").GetChild(1).gameObject.activeSelf);

@@ -53,7 +53,7 @@ public class FriendTests : GameTest
 
     static void Click(Transform row, int action)
     {
-        row.GetComponent<FreindRequestItem>().actionButton(action);
+        Program.Act(row.name + "/FreindRequestItem.actionButton " + action);
     }
 
     /// <summary>A friend request from the peer to that player, stored by the server.</summary>

@@ -241,7 +241,8 @@ public class MatchTests : GameTest
         using (Peer target = Peer.Registered(NewName()))
         {
             ChallengeFrom(challenger);
-            ShowRequests(menu).GetChild(0).GetComponent<FreindRequestItem>().actionButton(21);
+            ShowRequests(menu);
+            Program.Act(challenger.username + "/FreindRequestItem.actionButton 21");
             RunUntil(() => OnlineGameControl.Matches.Values.Any(x => x.usernameP2 == challenger.username));
             Assert.False(OnlineGameControl.requestMatch.ContainsKey(challenger.username));
             Assert.Equal(400, OnlineGameControl.coin);
@@ -269,7 +270,8 @@ public class MatchTests : GameTest
         using (Peer refuser = Peer.Registered(NewName()))
         {
             ChallengeFrom(challenger);
-            ShowRequests(menu).GetChild(0).GetComponent<FreindRequestItem>().actionButton(22);
+            ShowRequests(menu);
+            Program.Act(challenger.username + "/FreindRequestItem.actionButton 22");
             Assert.Equal(OnlineGameControl.username, challenger.Expect("DenRqMt")["US"]);
             RunUntil(() => !OnlineGameControl.requestMatch.ContainsKey(challenger.username));
 
@@ -277,8 +279,7 @@ public class MatchTests : GameTest
             var requests = Find<ReqMatchManager>("Main Camera");
             requests.ReadRequests(1);
             RunSeconds(0.1f);
-            Transform card = Row(requests.Listfri, target.username);
-            card.GetComponent<FreindRequestItem>().actionButton(23);
+            Program.Act(target.username + "/FreindRequestItem.actionButton 23");
             Assert.Equal(OnlineGameControl.username, target.Expect("DlRqMt")["US"]);
             RunUntil(() => !OnlineGameControl.myreqMatch.ContainsKey(target.username));
 
@@ -482,7 +483,7 @@ public class MatchTests : GameTest
             Assert.Equal(Fa.faConvert3(first.username), Shown(finishedRow.GetChild(1)));
             Assert.Equal(Fa.faConvert3("نوبت شما"), Shown(openRow.GetChild(3)));
 
-            finishedRow.GetComponent<MatchListItem>().showMatch();
+            Program.Act(finished.idm + "/MatchListItem.showMatch");
             Assert.Same(finished, OnlineGameControl.curMatch);
             Assert.Equal(Fa.faConvert3(first.username), Shown(menu.gamesObjects[0].GetChild(3)));
             Assert.True(menu.gamesObjects[1].GetChild(7).GetChild(0).gameObject.activeSelf);

@@ -63,7 +63,7 @@ public class RankTests : MoreTest
         Assert.Equal(new Color(0.1613564f, 0.4037825f, 0.9245283f), mine.GetChild(0).GetComponent<Image>().color);
         Assert.Equal(new ShowStateCity().getcity("19", "3"), theirs.GetChild(5).GetComponent<Text>().text);
         ranks.userInfo.SetActive(false);
-        theirs.GetComponent<RankItem>().showUserInfo();
+        Program.Act(other + "/RankItem.showUserInfo");
         Assert.True(ranks.userInfo.activeSelf);
         Assert.Equal(other, ranks.userInfo.transform.GetChild(0).GetChild(2).GetChild(1).GetComponent<Text>().text);
 
@@ -115,8 +115,8 @@ public class NewsTests : MoreTest
         Assert.Equal(3, OnlineGameControl.lastEvent);
         Assert.Equal("3", events.Lists.GetChild(0).name);
         Assert.Equal(Fa.faConvert3("گردونه شانس"), events.Lists.GetChild(1).GetChild(0).GetChild(0).GetComponent<Text>().text);
-        string printed = PrintedUntil(() => events.Lists.GetChild(0).GetComponent<EventItem>().go2url(), p => p.Contains("open url"));
-        Assert.Contains("open url: https://example.com/news", printed);
+        string printed = PrintedUntil(() => Program.Act("2/EventItem.go2url"), p => p.Contains("open url"));
+        Assert.Contains("open url: https://example.com/wheel", printed);
 
         menu = ComeBack(menu, name);
         Assert.False(menu.newEventObject.transform.GetChild(0).gameObject.activeSelf);
