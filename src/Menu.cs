@@ -23,6 +23,11 @@ public class Menu : MonoBehaviour
     {
         coiGem = GameObject.Find("CoiGem").GetComponent<CoiGemScript>();
         updateCounters();
+        // The saved sound and music settings, as the online scene applies them.
+        if (GlobalDataScript.music == false)
+            GameObject.Find("Music").GetComponent<AudioSource>().Stop();
+        if (GlobalDataScript.sound == false)
+            GameObject.Find("SoundSource").GetComponent<AudioSource>().mute = true;
     }
 
     public void go2online()

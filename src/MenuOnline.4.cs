@@ -467,6 +467,7 @@ public partial class MenuOnline : MonoBehaviour {
 
                 ShowWaitno = true;
                 coiGem.passwordFun = password;
+                coiGem.saveUserDataOnline();
                 changepass_obj.SetActive(false); 
                 showMessage(4);
                 break;
@@ -1603,10 +1604,10 @@ public partial class MenuOnline : MonoBehaviour {
                 }
                 arrMy = new List<string>();
                 break;
-            // A repeated friend request; ShowWaitno is false here, unlike the other replies.
+            // A repeated friend request.
             case "repFrRe":
                 jo.Call("makeToast", "شما قبلاً درخواست ارسال کرده اید.");
-                ShowWaitno = false;
+                ShowWaitno = true;
                 break;
             case "FreReqBlc":
                 string usBlock = e.data["US"].str;

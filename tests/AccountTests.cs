@@ -120,6 +120,12 @@ public class AccountTests : GameTest
         menu.changePassword();
         RunUntil(() => menu.text_message.text == Fa.faConvert3("رمز عبور با موفیت تغییر کرد."));
         Assert.Equal("secret9", Find<CoiGemScript>("CoiGem").passwordFun);
+
+        // A new run of the program logs in with the saved new password.
+        Engine.Reset();
+        OnlineGameControl.username = "";
+        StartOnline();
+        RunUntil(() => OnlineGameControl.username == name);
     }
 
     [Fact]

@@ -140,6 +140,15 @@ public class FriendTests : GameTest
 
             menu.newRequestfr[0].SetActive(false);
             asking.Emit("ReqFr", new { US = prefix + "me", CHK = "" });
+            asking.Expect("insrtReFr");
+            // Asked back before the game has heard of it: the server says a request is there, and the wait screen goes.
+            using (var printed = new PrintedOutput())
+            {
+                menu.sendRequestFreind(asking.username);
+                RunUntil(() => printed.Text.Contains("toast: شما قبلاً درخواست ارسال کرده اید."));
+                Engine.Frame();
+                Assert.False(menu.waitpanel.activeSelf);
+            }
             RunUntil(() => OnlineGameControl.reqFreinds.ContainsKey(asking.username));
             Assert.True(menu.newRequestfr[0].activeSelf);
             Assert.Equal("1", menu.newRequestfr[0].transform.GetChild(0).GetComponent<Text>().text);

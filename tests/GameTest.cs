@@ -94,12 +94,13 @@ public abstract class GameTest : IDisposable
         }
     }
 
-    /// <summary>From the splash through the main menu's online button, as a user would; returns the online menu once connected.</summary>
-    protected static MenuOnline StartOnline()
+    /// <summary>From the splash through the main menu (where atMainMenu runs) and its online button, as a user would; returns the online menu once connected.</summary>
+    protected static MenuOnline StartOnline(Action atMainMenu = null)
     {
         TestServer.EnsureStarted();
         Load("CS_Loading");
         RunSeconds(2.6f);
+        atMainMenu?.Invoke();
         Find<Menu>("Main Camera").go2online();
         Engine.Frame();
         var menu = Find<MenuOnline>("Main Camera");

@@ -216,7 +216,12 @@ public class SettingsTests : MoreTest
         Engine.Reset();
         GlobalDataScript.sound = true;
         GlobalDataScript.music = true;
-        menu = StartOnline();
+        menu = StartOnline(() =>
+        {
+            // The main menu applies them as well.
+            Assert.True(Find<AudioSource>("SoundSource").mute);
+            Assert.False(Find<AudioSource>("Music").isPlaying);
+        });
         Assert.False(GlobalDataScript.sound);
         Assert.False(GlobalDataScript.music);
         Assert.True(Find<AudioSource>("SoundSource").mute);
