@@ -23,6 +23,8 @@ public class Menu : MonoBehaviour
     {
         coiGem = GameObject.Find("CoiGem").GetComponent<CoiGemScript>();
         updateCounters();
+        // Billing is started with the app's store key; the store answers the listener on this camera.
+        BazaarPlugin.BazaarIAB.init("YOUR_BAZAAR_PUBLIC_KEY");
         // The saved sound and music settings, as the online scene applies them.
         if (GlobalDataScript.music == false)
             GameObject.Find("Music").GetComponent<AudioSource>().Stop();

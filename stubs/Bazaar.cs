@@ -1,6 +1,7 @@
-// Stand-in for the Cafe Bazaar in-app billing plugin: the app store answers unpaid. A purchase is
-// printed and fails ("not paid"), later on the main thread; a consume is printed. Nothing raises
-// billingSupportedEvent or purchaseSucceededEvent except BazaarTestHook, which only tests call.
+// Stand-in for the Cafe Bazaar in-app billing plugin: an installed app store that answers unpaid.
+// Starting billing is printed and answered with billingSupportedEvent; a purchase is printed and
+// fails ("not paid"), each answer later on the main thread; a consume is printed. Nothing raises
+// purchaseSucceededEvent except BazaarTestHook, which only tests call.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -18,10 +19,24 @@ namespace BazaarPlugin
 
     public class BazaarIAB
     {
+        public static void init(string publicKey)
+        {
+            Console.WriteLine("bazaar: init " + publicKey);
+            Engine.Post(() =>
+            {
+                Console.WriteLine("bazaar: billing supported");
+                IABEventManager.RaiseBillingSupported();
+            });
+        }
+
         public static void purchaseProduct(string sku, string developerPayload)
         {
             Console.WriteLine("bazaar: purchaseProduct " + sku + " " + developerPayload);
-            Engine.Post(() => IABEventManager.RaisePurchaseFailed("not paid"));
+            Engine.Post(() =>
+            {
+                Console.WriteLine("bazaar: purchase failed: not paid");
+                IABEventManager.RaisePurchaseFailed("not paid");
+            });
         }
 
         public static void consumeProduct(string sku)
@@ -62,12 +77,6 @@ namespace BazaarPlugin
     /// </summary>
     public static class BazaarTestHook
     {
-        public static void ReportBillingSupported()
-        {
-            Console.WriteLine("bazaar: test hook ReportBillingSupported");
-            IABEventManager.RaiseBillingSupported();
-        }
-
         public static void ReportPaidPurchase(string sku, string developerPayload, string purchaseToken)
         {
             Console.WriteLine("bazaar: test hook ReportPaidPurchase " + sku + " " + developerPayload + " " + purchaseToken);

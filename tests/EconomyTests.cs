@@ -106,22 +106,23 @@ public class EconomyTests : GameTest
         Assert.Equal(Fa.faConvert3(" 5000 تومان "), menu.buytxtGui[1].text);
         Assert.Equal("50", menu.store_coin.GetComponent<CoinShop>().btnVideoText.text);
 
-        menu.go2Shop("coin1");
-        Assert.Equal(Fa.faConvert3("خطای اتصال به فروشگاه"), menu.title_message.text);
-
-        BazaarTestHook.ReportBillingSupported();
-        string printed = Printed(() => menu.go2Shop("coin1"), 1);
-        Assert.Contains("bazaar: purchaseProduct coin1", printed);
+        // The main menu started billing, so the store is asked and answers unpaid.
+        foreach (string sku in new[] { "coin1", "gem2" })
+        {
+            string printed = Printed(() => menu.go2Shop(sku), 1);
+            Assert.Matches("bazaar: purchaseProduct " + sku + " [0-9a-f]{32}", printed);
+            Assert.Contains("bazaar: purchase failed: not paid", printed);
+        }
         Assert.False(menu.waitpanel.activeSelf);
         Assert.Equal(500, OnlineGameControl.coin);
         Assert.Equal("500", menu.allCoin[0].text);
+        Assert.Equal(10, OnlineGameControl.gem);
     }
 
     [Fact]
     public void PaidPurchaseReportedByTheTestHookIsCredited()
     {
         MenuOnline menu = StartRegistered();
-        BazaarTestHook.ReportBillingSupported();
         menu.showObjectManage(2);
         string payload = PayloadOfPurchase(menu, "gem1");
         RunSeconds(0.1f);
@@ -136,7 +137,6 @@ public class EconomyTests : GameTest
     {
         MenuOnline menu = StartRegistered();
         string name = OnlineGameControl.username;
-        BazaarTestHook.ReportBillingSupported();
         string payload = PayloadOfPurchase(menu, "vip1");
         string printed = Printed(() =>
         {
@@ -171,7 +171,6 @@ public class EconomyTests : GameTest
     public void ThePurchaseCheckRefusesAForeignPayloadAndTheServerCreditsATokenOnce()
     {
         MenuOnline menu = StartRegistered();
-        BazaarTestHook.ReportBillingSupported();
 
         // A payload built for another product does not pass, nor does a token with a dot.
         string payload = PayloadOfPurchase(menu, "coin1");
