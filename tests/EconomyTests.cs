@@ -36,11 +36,12 @@ public class EconomyTests : GameTest
         return line.Trim().Split(' ').Last();
     }
 
-    /// <summary>Runs until the request's wait panel has come and gone: its reply was handled.</summary>
-    static void RunUntilAnswered(MenuOnline menu)
+    /// <summary>Runs until the request's wait panel has come and gone: its reply was handled.
+    /// A quick reply can raise and drop the panel in one frame, so the request's flag counts as raised.</summary>
+    static void RunUntilAnswered(MenuOnline menu, int timeoutMs = 10000)
     {
-        RunUntil(() => menu.waitpanel.activeSelf);
-        RunUntil(() => !menu.waitpanel.activeSelf);
+        RunUntil(() => MenuOnline.ShowWait || menu.waitpanel.activeSelf, timeoutMs);
+        RunUntil(() => !MenuOnline.ShowWait && !menu.waitpanel.activeSelf);
     }
 
     static Transform Tile(AvatarStoreManager store, string id)
@@ -297,8 +298,7 @@ public class EconomyTests : GameTest
         // Spun again before its time: the server says wait (WtAwH), nothing is paid.
         int coin = OnlineGameControl.coin, gem = OnlineGameControl.gem;
         wheel.startRotateOnline();
-        RunUntil(() => menu.waitpanel.activeSelf, 20000);
-        RunUntil(() => !menu.waitpanel.activeSelf);
+        RunUntilAnswered(menu, 20000);
         Assert.Equal(coin, OnlineGameControl.coin);
         Assert.Equal(gem, OnlineGameControl.gem);
         Assert.False(menu.awardButton.GetComponent<Button>().interactable);
