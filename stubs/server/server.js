@@ -1153,17 +1153,19 @@ const httpServer = http.createServer();
 const io = new Server(httpServer, { allowEIO3: true });
 
 io.on('connection', (socket) => {
-  for (const [event, handler] of Object.entries(handlers)) {
-    socket.on(event, (data) => {
-      const d = requestData(data);
-      if (process.env.DEBUG_SERVER) console.log('<-', socket.data.uid || '-', event, JSON.stringify(d));
-      try {
-        handler(socket, d);
-      } catch (err) {
-        console.error(`error in ${event}:`, err);
-      }
-    });
-  }
+  // Handled as each packet arrives: socket.io drops a plain listener's packet when the client's
+  // disconnect comes in the same tick, so a request sent just before leaving would be lost.
+  socket.onAny((event, data) => {
+    if (!Object.hasOwn(handlers, event)) return;
+    const handler = handlers[event];
+    const d = requestData(data);
+    if (process.env.DEBUG_SERVER) console.log('<-', socket.data.uid || '-', event, JSON.stringify(d));
+    try {
+      handler(socket, d);
+    } catch (err) {
+      console.error(`error in ${event}:`, err);
+    }
+  });
   socket.on('disconnect', () => {
     if (socket.data.uid && online.get(socket.data.uid) === socket) online.delete(socket.data.uid);
   });
