@@ -68,6 +68,9 @@ namespace SocketIO
             if (client == null) return;
             SocketIOClient.SocketIO c = client;
             client = null;
+            // A closed socket stays closed: a reconnect that a dropped connection set off would
+            // otherwise run into the disposal below.
+            c.Options.Reconnection = false;
             // What was sent before goes out first.
             sending.ContinueWith(_ => c.DisconnectAsync()).Unwrap().ContinueWith(_ => c.Dispose());
         }
