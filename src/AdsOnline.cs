@@ -121,6 +121,14 @@ public class AdsOnline : MonoBehaviour
 
 
     }
+
+    // The network keeps its listeners past this scene, so they go with this component; else a
+    // reloaded scene's ad events would still reach the destroyed one.
+    void OnDestroy()
+    {
+        Adivery.RemoveListener(listenerVideo);
+        Adivery.RemoveListener(listenerFullbanner);
+    }
     //اجرای بنر
 
     public void showBannerStandard()
@@ -163,8 +171,9 @@ public class AdsOnline : MonoBehaviour
 
     public void showBannerStandardAdivery()
     {
-        // A new BannerAd replaces the previous one on each call; only the latest one can later be
-        // hidden through this field.
+        // A new BannerAd replaces the previous one on each call, and only the latest one can later
+        // be hidden through this field, so the previous one is hidden first.
+        banner.Hide();
         banner = new BannerAd("YOUR_ADIVERY_BANNER_PLACEMENT_ID", BannerAd.TYPE_BANNER, BannerAd.POSITION_BOTTOM);
         banner.OnAdLoaded += BanneronAdLoaded;
         banner.LoadAd();
@@ -652,8 +661,8 @@ public class AdsOnline : MonoBehaviour
         // hidden.
         NativeObj.SetActive(true);
         nativeAdvr = true;
-        adiImage.texture = nativeAdivery.GetIconTexture2D();
-        nativeAdiveryText.text = Fa.faConvert3(nativeAdivery.GetHeadline());
+        adiImage.texture = ((NativeAd)caller).GetIconTexture2D();
+        nativeAdiveryText.text = Fa.faConvert3(((NativeAd)caller).GetHeadline());
         adiveryNativeObj.SetActive(true);
     }
     public void OnNativeAdLoaded2(object caller, System.EventArgs args)
@@ -661,9 +670,9 @@ public class AdsOnline : MonoBehaviour
         NativeObj.SetActive(true);
         nativeAdvr2 = true;
 
-        adiImage2.texture = nativeAdivery2.GetIconTexture2D();
+        adiImage2.texture = ((NativeAd)caller).GetIconTexture2D();
 
-        nativeAdiveryText2.text = Fa.faConvert3(nativeAdivery2.GetHeadline());
+        nativeAdiveryText2.text = Fa.faConvert3(((NativeAd)caller).GetHeadline());
         adiveryNativeObj2.SetActive(true);
     }
     /// <summary>
@@ -673,37 +682,37 @@ public class AdsOnline : MonoBehaviour
     {
         nativeAdvr3 = true;
 
-        adiImage3.texture = nativeAdivery3.GetIconTexture2D();
+        adiImage3.texture = ((NativeAd)caller).GetIconTexture2D();
 
-        nativeAdiveryText3.text = Fa.faConvert3(nativeAdivery3.GetHeadline());
+        nativeAdiveryText3.text = Fa.faConvert3(((NativeAd)caller).GetHeadline());
         adiveryNativeObj3.SetActive(true);
     }
     public void OnNativeAdLoaded4(object caller, System.EventArgs args)
     {
         nativeAdvr4 = true;
 
-        adiImage4.texture = nativeAdivery4.GetIconTexture2D();
+        adiImage4.texture = ((NativeAd)caller).GetIconTexture2D();
 
-        nativeAdiveryText4.text = Fa.faConvert3(nativeAdivery4.GetHeadline());
+        nativeAdiveryText4.text = Fa.faConvert3(((NativeAd)caller).GetHeadline());
         adiveryNativeObj4.SetActive(true);
     }
     public void OnNativeAdLoaded5(object caller, System.EventArgs args)
     {
         nativeAdvr5 = true;
 
-        adiImage5icon.texture = nativeAdivery5.GetIconTexture2D();
-        adiImage5banner.texture = nativeAdivery5.GetImageTexture2D();
+        adiImage5icon.texture = ((NativeAd)caller).GetIconTexture2D();
+        adiImage5banner.texture = ((NativeAd)caller).GetImageTexture2D();
 
-        nativeAdiveryText5.text = Fa.faConvert3(nativeAdivery5.GetHeadline());
-        nativeAdiveryText5desc.text = Fa.faConvert3(nativeAdivery5.GetDescription());
+        nativeAdiveryText5.text = Fa.faConvert3(((NativeAd)caller).GetHeadline());
+        nativeAdiveryText5desc.text = Fa.faConvert3(((NativeAd)caller).GetDescription());
     }
 
     /// <summary>
-    /// Depends only on a fifth ad object having been created, not on its load having finished.
+    /// Shows only once the fifth ad has loaded and has not been clicked since.
     /// </summary>
     public void showNativeGamePlay()
     {
-        if (nativeAdivery5 != null && !OnlineGameControl.haveVip)
+        if (nativeAdvr5 && !OnlineGameControl.haveVip)
         {
             nativeBeforGameplay.SetActive(true);
         }

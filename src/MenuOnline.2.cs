@@ -373,8 +373,7 @@ public partial class MenuOnline : MonoBehaviour
                 sliderAnswer[2].GetComponent<Text>().text = percentTrue + "%";
                 sliderAnswer[6].GetComponent<Text>().text = percentTrue + "%";
                 // The bar takes a fraction from 0 to 1, not a percentage: 3 right out of 4 gives
-                // 0.75. It is set only when there is at least one right answer. When every answer
-                // is wrong, the slider keeps whatever value it had before.
+                // 0.75. When every answer is wrong, it is set to 0 below.
                 float percentBar = (float.Parse(OnlineGameControl.trueQuestion.ToString())) / (float.Parse((OnlineGameControl.trueQuestion + OnlineGameControl.falseQuestion).ToString()));
                 sliderAnswer[0].GetComponent<Slider>().value = percentBar;
                 sliderAnswer[4].GetComponent<Slider>().value = percentBar;
@@ -383,6 +382,8 @@ public partial class MenuOnline : MonoBehaviour
             {
                 sliderAnswer[2].GetComponent<Text>().text = "";
                 sliderAnswer[6].GetComponent<Text>().text = "";
+                sliderAnswer[0].GetComponent<Slider>().value = 0;
+                sliderAnswer[4].GetComponent<Slider>().value = 0;
             }
         }
         else

@@ -59,16 +59,16 @@ public class ShowStateCity : MonoBehaviour
 	    // empty, and then the ContainsKey check below is false.
 	    setDicCity(OnlineGameControl.IDState);
 
-	    // These are placeholder prompts, set before any choice is made. When a valid stored
-	    // province exists, the block below overwrites labels 2 and 3.
+	    // These are placeholder prompts, set before any choice is made. When the stored city is
+	    // one of the stored province's, the block below overwrites labels 2 and 3.
 	    TextUi[0].text = Fa.faConvert3("استان را انتخاب کنید");
 	    TextUi[1].text = Fa.faConvert3("شهر را انتخاب کنید");
 	    // Lookups are by key string. StateDic[IDState] throws if IDState is not one of "0" to
 	    // "31".
-	    if (CityDic.ContainsKey(OnlineGameControl.IDState.ToString()))
+	    if (CityDic.ContainsKey(OnlineGameControl.IDCity.ToString()))
 	    {
 	      List<string> templist=new List<string>();
-	      templist= CityDic[OnlineGameControl.IDState.ToString()];
+	      templist= CityDic[OnlineGameControl.IDCity.ToString()];
 	      TextUi[3].text = Fa.faConvert(templist[2]);
                 TextUi[2].text = Fa.faConvert(StateDic[OnlineGameControl.IDState]);
 	    }

@@ -107,7 +107,7 @@ public class SpiningManager : MonoBehaviour
 		if (Mathf.RoundToInt (this.gameObject.transform.eulerAngles.z) % totalAngle != 0) {
 			this.gameObject.transform.Rotate (0, 0, totalAngle / 2);
 		}
-		finalAngle = Mathf.RoundToInt (this.gameObject.transform.eulerAngles.z);
+		finalAngle = Mathf.RoundToInt (this.gameObject.transform.eulerAngles.z) % 360;
 		for (int i = 0; i < section; i++) {
 			if (finalAngle == i * totalAngle) {
 				StartCoroutine (showRewardInfo (i));
@@ -391,7 +391,7 @@ public class SpiningManager : MonoBehaviour
 		if (Mathf.RoundToInt (this.gameObject.transform.eulerAngles.z) % totalAngle != 0) {
 			this.gameObject.transform.Rotate (0, 0, totalAngle / 2);
 		}
-		finalAngle = Mathf.RoundToInt (this.gameObject.transform.eulerAngles.z);
+		finalAngle = Mathf.RoundToInt (this.gameObject.transform.eulerAngles.z) % 360;
 		for (int i = 0; i < section; i++) {
 			if (finalAngle == i * totalAngle) {
 				StartCoroutine (showRewardOnline (i));

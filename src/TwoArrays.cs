@@ -11,7 +11,7 @@ public class TwoArrays : MonoBehaviour {
 		if(array1.Length != array2.Length) {
 			tempArray = new string[array2.Length];
 			for(index = 0; index < tempArray.Length; index++) {
-				tempArray[index] = array1[Mathf.Clamp(index, 0, array1.Length - 1)];
+				tempArray[index] = array1.Length == 0 ? null : array1[Mathf.Clamp(index, 0, array1.Length - 1)];
 			}
 			array1 = tempArray;
 		}

@@ -75,9 +75,8 @@ public class chatManager : MonoBehaviour
         chatObj.SetActive(true);
         ChatListObject clb = chatObj.GetComponent<ChatListObject>();
 
-        // Only the text before the first '~' is shown, and arrMsg[1] must be the side marker. Text
-        // that itself contains '~' is cut at that point.
-        string[] arrMsg = msg.Split('~');
+        // The side marker follows the last '~', so text that itself contains '~' is kept whole.
+        string[] arrMsg = { msg.Substring(0, msg.LastIndexOf('~')), msg.Substring(msg.LastIndexOf('~') + 1) };
         msg = arrMsg[0];
         // Font size is 1.8% of the screen height, e.g. 34 at 1920 px, and the time text is 5
         // smaller (29).

@@ -116,7 +116,10 @@ public class RankManager : MonoBehaviour {
                     rankAward_list[int.Parse(kvp.Key) - 1].GetComponent<RankItem>().setInformation(ranksData[1], ranksData[2], int.Parse(ranksData[6]), int.Parse(ranksData[7]), int.Parse(ranksData[8]), ranksData[3], ranksData[4], true, userInfo);
                 }
                 else
+                {
+                    rankAward_list[int.Parse(kvp.Key) - 1].transform.GetChild(rankAward_list[int.Parse(kvp.Key) - 1].transform.childCount - 3).gameObject.SetActive(false);
                     rankAward_list[int.Parse(kvp.Key) - 1].GetComponent<RankItem>().setInformation(ranksData[1], ranksData[2], int.Parse(ranksData[6]), int.Parse(ranksData[7]), int.Parse(ranksData[8]), ranksData[3], ranksData[4], false, userInfo);
+                }
             }            
             // Entries are not cleared between passes, so a slot with no matching key keeps
             // whatever it showed before.

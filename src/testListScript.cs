@@ -11,7 +11,7 @@ public class testListScript : MonoBehaviour {
 		{
 			GameObject listItem = Instantiate(m_ItemPrefab);
 			listItem.transform.SetParent(m_ContentContainer);
-			listItem.transform.localScale = Vector2.one;
+			listItem.transform.localScale = Vector3.one;
 		}
 	}
 

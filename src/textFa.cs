@@ -39,7 +39,10 @@ public class textFa : Text {
 					int subStringLength = lines[i+1].startCharIdx - lines[i].startCharIdx;
 
 					realtext = value.Substring(subStringStart, subStringLength) + realtext;
-					if (realtext.Length > 0 && realtext[realtext.Length - 1] != '\n' && realtext[realtext.Length - 1] != '\r')
+					// The next line is put before this one, so the break between them is needed unless
+					// that line ends with its own (the last line gets one after it when the text has any).
+					char nextEnd = i + 2 < lines.Count ? value[lines[i + 2].startCharIdx - 1] : (hasEnterAtEnd ? '\n' : ' ');
+					if (nextEnd != '\n' && nextEnd != '\r')
 					{
 						realtext = LineEnding + realtext;
 					}

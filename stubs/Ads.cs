@@ -194,6 +194,12 @@ namespace AdiveryUnity
             if (listener != null && !listeners.Contains(listener)) listeners.Add(listener);
         }
 
+        public static void RemoveListener(AdiveryListener listener)
+        {
+            Print("RemoveListener");
+            listeners.Remove(listener);
+        }
+
         public static bool IsLoaded(string placementId)
         {
             bool loaded = placementId != null && placements.TryGetValue(placementId, out Placement p) && p.loaded;

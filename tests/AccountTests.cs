@@ -178,5 +178,10 @@ public class AccountTests : GameTest
         RunUntil(() => OnlineGameControl.IDState == state);
         RunUntil(() => menu.allOstan[0].text == places.getstate(state));
         Assert.Equal(places.getcity(state, OnlineGameControl.IDCityTemp), menu.allCity[0].text);
+
+        // The next visit's form starts from the saved province and city.
+        string city = places.getcity(state, OnlineGameControl.IDCity);
+        ComeBack(menu, name);
+        Assert.Equal(city, Find<ShowStateCity>("Main Camera").TextUi[3].text);
     }
 }

@@ -214,6 +214,8 @@ public class EconomyTests : GameTest
         Assert.False(gemShop.btnVideo.GetComponent<Button>().interactable);
         Assert.StartsWith(Fa.faConvertnum("00:59:"), gemShop.btnVideoText.text);
 
+        // After the scene is loaded again, only its own component hears the ad close.
+        menu = ComeBack(menu, OnlineGameControl.username);
         OnlineGameControl.videoAds = 2;
         printed = Printed(() =>
         {
@@ -221,6 +223,7 @@ public class EconomyTests : GameTest
             RunUntil(() => OnlineGameControl.coin == 550);
         });
         Assert.Contains("adivery: Show YOUR_ADIVERY_REWARDED_PLACEMENT_ID", printed);
+        Assert.DoesNotContain("exception", printed);
 
         // The gem video again, while its cooldown runs: the server refuses (ERVD).
         OnlineGameControl.videoAds = 1;
@@ -247,6 +250,10 @@ public class EconomyTests : GameTest
             Assert.Equal(sad != 2, printed.Contains("tapsell: DisplayStandardBannerAd"));
             Assert.Equal(sad != 1, printed.Contains("adivery: BannerAd.Show"));
         }
+        // Shown again, the banner shown before is hidden before its place is taken.
+        OnlineGameControl.standardBanner = 2;
+        string again = Printed(ads.showBannerStandard);
+        Assert.InRange(again.IndexOf("adivery: BannerAd.Hide"), 0, again.IndexOf("adivery: new BannerAd"));
 
         OnlineGameControl.fullBanner = 1;
         Assert.Contains("tapsell: ShowInterstitialAd", Printed(ads.showfullBanner));
