@@ -302,7 +302,7 @@ public partial class MenuOnline : MonoBehaviour {
 
 	private IEnumerator reConnectServerCheck(){
 		yield return new WaitForSeconds (20);
-		if (typeERRor > 0) {
+		if (typeError > 0) {
 			reConnectServer();
 		}
 	}

@@ -200,7 +200,7 @@ public partial class MenuOnline : MonoBehaviour
         else
             return minutes.ToString () + ":" + str;
     }
-    IEnumerator reCoNnEct ()
+    IEnumerator connectTimeout ()
     {
         yield return new WaitForSeconds (30);
         if (startConnect) {

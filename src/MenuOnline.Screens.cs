@@ -818,7 +818,7 @@ public partial class MenuOnline : MonoBehaviour
         soundSource = GameObject.Find("SoundSource").GetComponent<AudioSource>();
         musicSource = GameObject.Find("Music").GetComponent<AudioSource>();
         //---home srteup
-        StartCoroutine(reCoNnEct());
+        StartCoroutine(connectTimeout());
         //-- setting
         allSounds = new AudioSource[sounds_object.childCount];
         int i = 0;
@@ -828,7 +828,7 @@ public partial class MenuOnline : MonoBehaviour
             i++;
         }
         //show error name
-        typeERRor = 0;
+        typeError = 0;
         checkError = false;
         //nummer Server and Client
         numTempMess = UnityEngine.Random.Range(1, 10000);

@@ -180,7 +180,7 @@ public partial class MenuOnline : MonoBehaviour {
                 // Marks that a login has succeeded, so later "connected" replies take the
                 // reconnect path.
                 oneConnected = true;
-                typeERRor = 0;
+                typeError = 0;
                 checkError = false;
                 // username and password here are the values the user typed for registration; they
                 // are now stored as the saved account.
@@ -313,7 +313,7 @@ public partial class MenuOnline : MonoBehaviour {
                 //userreg
                 ShowWaitno = true;
                 oneConnected = true;
-                typeERRor = 0;
+                typeError = 0;
                 checkError = false;
                 OnlineGameControl.typeUser = 1;
                 OnlineGameControl.email = email;
@@ -333,7 +333,7 @@ public partial class MenuOnline : MonoBehaviour {
                 //userExist
                 ShowWaitno = true;
                 oneConnected = true;
-                typeERRor = 0;
+                typeError = 0;
                 checkError = false;
                 OnlineGameControl.typeUser = 2;
 
@@ -478,7 +478,7 @@ public partial class MenuOnline : MonoBehaviour {
                 ShowWaitno = true;
                 waitDisconnect.SetActive(false);
                 oneConnected = true;
-                typeERRor = 0;
+                typeError = 0;
                 checkError = false;
                 coiGem.usernameFun = username;
                 coiGem.passwordFun = password;
@@ -2982,7 +2982,7 @@ public partial class MenuOnline : MonoBehaviour {
                 //revlogi
                 ShowWaitno = true;
                 countReconnect = 0;
-                typeERRor = 0;
+                typeError = 0;
                 checkError = false;
                 waitDisconnect.SetActive(false);
                 break;

@@ -138,7 +138,7 @@ public partial class MenuOnline : MonoBehaviour
     public TextAsset questionDB;
     internal XmlNodeList xmlRecords;
     private CoiGemScript coiGem;
-    public static int typeERRor;
+    public static int typeError;
     public static bool checkError = false;
     private static int checkRelod = 0;
     private int countReconnect;

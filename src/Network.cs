@@ -25,7 +25,7 @@ public class Network : MonoBehaviour
         Network.checkRelod = 0;
         // Starts a 30-second timer. If no connect log has arrived by then, the error flag and the
         // reload count are reset.
-        StartCoroutine(reCoNnEct());
+        StartCoroutine(connectTimeout());
     }
 
     // Update is called once per frame
@@ -33,7 +33,7 @@ public class Network : MonoBehaviour
     {
     }
 
-    public static int typeERRor = 0;
+    public static int typeError = 0;
     public static bool checkError = false;
     private static int checkRelod = 0;
     private void OnLogServer(SocketIOEvent e)
@@ -43,7 +43,7 @@ public class Network : MonoBehaviour
 
         string log = e.data["log"].str;
 
-        // Only the "connect" log is handled here. It clears startConnect, so the reCoNnEct check
+        // Only the "connect" log is handled here. It clears startConnect, so the connectTimeout check
         // below does nothing after it.
         if (log == "connect")
         {
@@ -67,7 +67,7 @@ public class Network : MonoBehaviour
 
     }
 
-    IEnumerator reCoNnEct()
+    IEnumerator connectTimeout()
     {
         yield return new WaitForSeconds(30);
         if (startConnect)
