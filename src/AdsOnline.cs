@@ -232,7 +232,7 @@ public class AdsOnline : MonoBehaviour
 
 
         }
-        catch (Exception ant)
+        catch (Exception e)
         {
 
         }

@@ -27,7 +27,6 @@ public partial class MenuOnline : MonoBehaviour {
         // Reused as a scratch row for the friend and match-request tables; a fresh list is created
         // after each Add so no two keys share the same list instance.
         List<string> arrMy = new List<string>();
-        List<string> arrMy2 = new List<string>();
         // The switch key; an unknown code matches no case and the reply is ignored.
         String log = e.data["log"].str;
         switch (log)
@@ -1714,7 +1713,7 @@ public partial class MenuOnline : MonoBehaviour {
                     OnlineGameControl.reqFreinds.Remove(e.data["US"].str);
                 }
                 break;
-            // SFri search results are '#'-separated entries with '>'-separated fields; "none"
+            // SrFr search results are '#'-separated entries with '>'-separated fields; "none"
             // clears the list and still refreshes the view so old results disappear.
             case "SrFr":
                 //SearchFriend
@@ -1876,8 +1875,7 @@ public partial class MenuOnline : MonoBehaviour {
                         
                         question.answers[i] = answer;
                     }
-                    int idQn = int.Parse(e.data["NQ"].str);
-                    switch (idQn)
+                    switch (int.Parse(e.data["NQ"].str))
                     {
                         case 1:
                             OnlineGameControl.Matches[e.data["IDM"].str].question1.q = question;
@@ -2121,7 +2119,7 @@ public partial class MenuOnline : MonoBehaviour {
                 OnlineGameControl.coin = int.Parse(e.data["CO"].str);
                 OnlineGameControl.cup = int.Parse(e.data["CP"].str);
                 string[] res = e.data["RES"].str.Split(new char[] { '@' });
-                string[] resp;
+                string[] playerOneParts;
                 if (OnlineGameControl.Matches.ContainsKey(e.data["IDM"].str))
                 {
                     // done 1 marks a finished match.
@@ -2132,30 +2130,30 @@ public partial class MenuOnline : MonoBehaviour {
 
                     if (res[3] != "none")
                     {
-                        resp = res[3].Split(new char[] { ':' });
-                        OnlineGameControl.Matches[e.data["IDM"].str].coinCalc = int.Parse(resp[0]);
-                        OnlineGameControl.Matches[e.data["IDM"].str].cupCalc = int.Parse(resp[1]);
-                        string[] itemQ1 = resp[2].Split(new char[] { '^' });
+                        playerOneParts = res[3].Split(new char[] { ':' });
+                        OnlineGameControl.Matches[e.data["IDM"].str].coinCalc = int.Parse(playerOneParts[0]);
+                        OnlineGameControl.Matches[e.data["IDM"].str].cupCalc = int.Parse(playerOneParts[1]);
+                        string[] itemQ1 = playerOneParts[2].Split(new char[] { '^' });
                         OnlineGameControl.Matches[e.data["IDM"].str].question1.answerP1 = int.Parse(itemQ1[0]);
                         OnlineGameControl.Matches[e.data["IDM"].str].question1.timeP1 = float.Parse(itemQ1[1]);
                         OnlineGameControl.Matches[e.data["IDM"].str].question1.coinP1 = int.Parse(itemQ1[2]);
                         //Question2
-                        itemQ1 = resp[3].Split(new char[] { '^' });
+                        itemQ1 = playerOneParts[3].Split(new char[] { '^' });
                         OnlineGameControl.Matches[e.data["IDM"].str].question2.answerP1 = int.Parse(itemQ1[0]);
                         OnlineGameControl.Matches[e.data["IDM"].str].question2.timeP1 = float.Parse(itemQ1[1]);
                         OnlineGameControl.Matches[e.data["IDM"].str].question2.coinP1 = int.Parse(itemQ1[2]);
                         //Question3
-                        itemQ1 = resp[4].Split(new char[] { '^' });
+                        itemQ1 = playerOneParts[4].Split(new char[] { '^' });
                         OnlineGameControl.Matches[e.data["IDM"].str].question3.answerP1 = int.Parse(itemQ1[0]);
                         OnlineGameControl.Matches[e.data["IDM"].str].question3.timeP1 = float.Parse(itemQ1[1]);
                         OnlineGameControl.Matches[e.data["IDM"].str].question3.coinP1 = int.Parse(itemQ1[2]);
                         //Question4
-                        itemQ1 = resp[5].Split(new char[] { '^' });
+                        itemQ1 = playerOneParts[5].Split(new char[] { '^' });
                         OnlineGameControl.Matches[e.data["IDM"].str].question4.answerP1 = int.Parse(itemQ1[0]);
                         OnlineGameControl.Matches[e.data["IDM"].str].question4.timeP1 = float.Parse(itemQ1[1]);
                         OnlineGameControl.Matches[e.data["IDM"].str].question4.coinP1 = int.Parse(itemQ1[2]);
                         //Question5
-                        itemQ1 = resp[6].Split(new char[] { '^' });
+                        itemQ1 = playerOneParts[6].Split(new char[] { '^' });
                         OnlineGameControl.Matches[e.data["IDM"].str].question5.answerP1 = int.Parse(itemQ1[0]);
                         OnlineGameControl.Matches[e.data["IDM"].str].question5.timeP1 = float.Parse(itemQ1[1]);
                         OnlineGameControl.Matches[e.data["IDM"].str].question5.coinP1 = int.Parse(itemQ1[2]);
@@ -2358,30 +2356,30 @@ public partial class MenuOnline : MonoBehaviour {
 
                     if (resop[3] != "none")
                     {
-                        string[] resp2 = resop[3].Split(new char[] { ':' });
-                        OnlineGameControl.Matches[e.data["IDM"].str].coinCalc = int.Parse(resp2[0]);
-                        OnlineGameControl.Matches[e.data["IDM"].str].cupCalc = int.Parse(resp2[1]);
-                        string[] itemQ1 = resp2[2].Split(new char[] { '^' });
+                        string[] playerOne = resop[3].Split(new char[] { ':' });
+                        OnlineGameControl.Matches[e.data["IDM"].str].coinCalc = int.Parse(playerOne[0]);
+                        OnlineGameControl.Matches[e.data["IDM"].str].cupCalc = int.Parse(playerOne[1]);
+                        string[] itemQ1 = playerOne[2].Split(new char[] { '^' });
                         OnlineGameControl.Matches[e.data["IDM"].str].question1.answerP1 = int.Parse(itemQ1[0]);
                         OnlineGameControl.Matches[e.data["IDM"].str].question1.timeP1 = float.Parse(itemQ1[1]);
                         OnlineGameControl.Matches[e.data["IDM"].str].question1.coinP1 = int.Parse(itemQ1[2]);
                         //Question2
-                        itemQ1 = resp2[3].Split(new char[] { '^' });
+                        itemQ1 = playerOne[3].Split(new char[] { '^' });
                         OnlineGameControl.Matches[e.data["IDM"].str].question2.answerP1 = int.Parse(itemQ1[0]);
                         OnlineGameControl.Matches[e.data["IDM"].str].question2.timeP1 = float.Parse(itemQ1[1]);
                         OnlineGameControl.Matches[e.data["IDM"].str].question2.coinP1 = int.Parse(itemQ1[2]);
                         //Question3
-                        itemQ1 = resp2[4].Split(new char[] { '^' });
+                        itemQ1 = playerOne[4].Split(new char[] { '^' });
                         OnlineGameControl.Matches[e.data["IDM"].str].question3.answerP1 = int.Parse(itemQ1[0]);
                         OnlineGameControl.Matches[e.data["IDM"].str].question3.timeP1 = float.Parse(itemQ1[1]);
                         OnlineGameControl.Matches[e.data["IDM"].str].question3.coinP1 = int.Parse(itemQ1[2]);
                         //Question4
-                        itemQ1 = resp2[5].Split(new char[] { '^' });
+                        itemQ1 = playerOne[5].Split(new char[] { '^' });
                         OnlineGameControl.Matches[e.data["IDM"].str].question4.answerP1 = int.Parse(itemQ1[0]);
                         OnlineGameControl.Matches[e.data["IDM"].str].question4.timeP1 = float.Parse(itemQ1[1]);
                         OnlineGameControl.Matches[e.data["IDM"].str].question4.coinP1 = int.Parse(itemQ1[2]);
                         //Question5
-                        itemQ1 = resp2[6].Split(new char[] { '^' });
+                        itemQ1 = playerOne[6].Split(new char[] { '^' });
                         OnlineGameControl.Matches[e.data["IDM"].str].question5.answerP1 = int.Parse(itemQ1[0]);
                         OnlineGameControl.Matches[e.data["IDM"].str].question5.timeP1 = float.Parse(itemQ1[1]);
                         OnlineGameControl.Matches[e.data["IDM"].str].question5.coinP1 = int.Parse(itemQ1[2]);
@@ -2682,28 +2680,28 @@ public partial class MenuOnline : MonoBehaviour {
                     // INF rows are '<'-separated and each row '>'-separated; the first part is the
                     // key and the whole row, key included, is the value. A repeated key throws.
                     string[] str = e.data["INF"].str.Split(new char[] { '<' });
-                    Dictionary<string, List<string>> arrMy3 = new Dictionary<string, List<string>>();
+                    Dictionary<string, List<string>> rankRows = new Dictionary<string, List<string>>();
                     for (int i = 0; i < str.Length; i++)
                     {
-                        string[] info2 = str[i].Split(new char[] { '>' });
-                        arrMy3.Add(info2[0], info2.ToList());
+                        string[] rowParts = str[i].Split(new char[] { '>' });
+                        rankRows.Add(rowParts[0], rowParts.ToList());
                     }
                     switch (idrank)
                     {
                         case 1:
-                            OnlineGameControl.dailyRank = arrMy3;
+                            OnlineGameControl.dailyRank = rankRows;
 
                             break;
                         case 2:
-                            OnlineGameControl.ostanRank = arrMy3;
+                            OnlineGameControl.ostanRank = rankRows;
 
                             break;
                         case 3:
-                            OnlineGameControl.cityRank = arrMy3;
+                            OnlineGameControl.cityRank = rankRows;
 
                             break;
                         case 4:
-                            OnlineGameControl.countryRank = arrMy3;
+                            OnlineGameControl.countryRank = rankRows;
 
                             break;
                     }
@@ -2738,11 +2736,11 @@ public partial class MenuOnline : MonoBehaviour {
                 timeAward = float.Parse(e.data["AWS"].str);
                 awardButton.GetComponent<Button>().interactable = false;
                 timerAward = true;
-                int idgit = int.Parse(e.data["IDA"].str);
-                if (idgit == 0 || idgit == 2 || idgit == 4 || idgit == 6)
+                int awardId = int.Parse(e.data["IDA"].str);
+                if (awardId == 0 || awardId == 2 || awardId == 4 || awardId == 6)
                 {
                     StartCoroutine(this.showAnimation("getstore", 0.8f));
-                }else if (idgit == 1 || idgit == 3 || idgit == 5 || idgit == 7)
+                }else if (awardId == 1 || awardId == 3 || awardId == 5 || awardId == 7)
                 {
                     StartCoroutine(this.showAnimation("getstoregem", 0.8f));
                 }else
@@ -2753,13 +2751,13 @@ public partial class MenuOnline : MonoBehaviour {
                 if (e.data["ALD"].str != "none")
                 {
                     string[] str = e.data["ALD"].str.Split(new char[] { '<' });
-                    Dictionary<string, List<string>> arrMy3 = new Dictionary<string, List<string>>();
+                    Dictionary<string, List<string>> rankRows = new Dictionary<string, List<string>>();
                     for (int i = 0; i < str.Length; i++)
                     {
-                        string[] info2 = str[i].Split(new char[] { '>' });
-                        arrMy3.Add(info2[0], info2.ToList());
+                        string[] rowParts = str[i].Split(new char[] { '>' });
+                        rankRows.Add(rowParts[0], rowParts.ToList());
                     }
-                    OnlineGameControl.awardRank = arrMy3;
+                    OnlineGameControl.awardRank = rankRows;
                     GetComponent<RankManager>().awardRanks();
                 }
                 break;
@@ -2911,12 +2909,12 @@ public partial class MenuOnline : MonoBehaviour {
 
                     for (int i = 0; i < str.Length; i++)
                     {
-                        string[] info2 = str[i].Split(new char[] { '>' });
+                        string[] rowParts = str[i].Split(new char[] { '>' });
                         avatarInfo avatar = new avatarInfo();
 
-                        avatar.id = info2[0];
-                        avatar.price = int.Parse(info2[1]);
-                        avatar.type = int.Parse(info2[2]);
+                        avatar.id = rowParts[0];
+                        avatar.price = int.Parse(rowParts[1]);
+                        avatar.type = int.Parse(rowParts[2]);
                         if (OnlineGameControl.Avatars.ContainsKey(avatar.id))
                         {
                             OnlineGameControl.Avatars[avatar.id] = avatar;
@@ -2942,14 +2940,14 @@ public partial class MenuOnline : MonoBehaviour {
                     for (int i = 0; i < arrEvents.Length; i++)
                     {
                         string[] infoEvents = arrEvents[i].Split(new char[] { '>' });
-                        eventItem arrMyEvent = new eventItem();
-                        arrMyEvent.idEvent = int.Parse(infoEvents[0]);
-                        arrMyEvent.title = infoEvents[1];
-                        arrMyEvent.message = infoEvents[2];
-                        arrMyEvent.url = infoEvents[3];
-                        arrMyEvent.butText = infoEvents[4];
-                        arrMyEvent.dateStr = infoEvents[5];
-                        arrMyEvent.dateActive = long.Parse(infoEvents[6]);
+                        eventItem eventEntry = new eventItem();
+                        eventEntry.idEvent = int.Parse(infoEvents[0]);
+                        eventEntry.title = infoEvents[1];
+                        eventEntry.message = infoEvents[2];
+                        eventEntry.url = infoEvents[3];
+                        eventEntry.butText = infoEvents[4];
+                        eventEntry.dateStr = infoEvents[5];
+                        eventEntry.dateActive = long.Parse(infoEvents[6]);
                         // lastEvent only moves up, and the saved value is updated only when it
                         // does.
                         if (OnlineGameControl.lastEvent < int.Parse(infoEvents[0]))
@@ -2959,13 +2957,13 @@ public partial class MenuOnline : MonoBehaviour {
                         }
                         if (OnlineGameControl.allEvent.ContainsKey(infoEvents[0]))
                         {
-                            OnlineGameControl.allEvent[infoEvents[0]] = arrMyEvent;
+                            OnlineGameControl.allEvent[infoEvents[0]] = eventEntry;
                             
                         }
                         else
                         {
 
-                            OnlineGameControl.allEvent.Add(infoEvents[0], arrMyEvent);
+                            OnlineGameControl.allEvent.Add(infoEvents[0], eventEntry);
                         }
                        
                     }
