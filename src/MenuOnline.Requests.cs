@@ -161,15 +161,13 @@ public partial class MenuOnline : MonoBehaviour
     {
         string str = "";
         string str2;
-        int s;
 
         if (t < 60) {
             str2 = "";
             if (t - (int) t > 0) {
                 str2 = string.Format ("{0:0.##}", t);
             } else {
-                s = (int) t;
-                str2 = s.ToString ();
+                str2 = ((int) t).ToString ();
             }
 
             if (t < 10)
@@ -182,11 +180,9 @@ public partial class MenuOnline : MonoBehaviour
         //Calculate value minute and second 
         int minutes = (int) (t / 60);
         int seconds = (int) (t % 60);
-        float sec = 0f;
         string str3 = "";
         if (t - (int) t > 0) {
-            sec = (t - (int) t) + seconds;
-            str3 = string.Format ("{0:0.##}", sec);
+            str3 = string.Format ("{0:0.##}", (t - (int) t) + seconds);
         } else {
             str3 = seconds.ToString ();
         }

@@ -88,25 +88,25 @@ public partial class MenuOnline : MonoBehaviour
            {
 
 		AndroidJavaClass jclass = new AndroidJavaClass("android.content.Intent");
-		AndroidJavaObject jO = new AndroidJavaObject("android.content.Intent");
-		AndroidJavaClass Uri = new AndroidJavaClass("android.net.Uri");
+		AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
+		AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
 		
 		
 		switch (GlobalDataScript.store)
 		{
 		case 1:
-			jO.Call<AndroidJavaObject>("setAction", jclass.GetStatic<string>("ACTION_EDIT"));
-			jO.Call<AndroidJavaObject>("setData", Uri.CallStatic<AndroidJavaObject>("parse", "bazaar://details?id=com.raldaza.games.shokofa"));
-			jO.Call<AndroidJavaObject>("setPackage", "com.farsitel.bazaar");
+			intentObject.Call<AndroidJavaObject>("setAction", jclass.GetStatic<string>("ACTION_EDIT"));
+			intentObject.Call<AndroidJavaObject>("setData", uriClass.CallStatic<AndroidJavaObject>("parse", "bazaar://details?id=com.raldaza.games.shokofa"));
+			intentObject.Call<AndroidJavaObject>("setPackage", "com.farsitel.bazaar");
 			break;
 		case 2:
-			jO.Call<AndroidJavaObject>("setAction", jclass.GetStatic<string>("ACTION_VIEW"));
-			jO.Call<AndroidJavaObject>("setData", Uri.CallStatic<AndroidJavaObject>("parse", "myket://details?id=com.raldaza.games.shokofa"));
+			intentObject.Call<AndroidJavaObject>("setAction", jclass.GetStatic<string>("ACTION_VIEW"));
+			intentObject.Call<AndroidJavaObject>("setData", uriClass.CallStatic<AndroidJavaObject>("parse", "myket://details?id=com.raldaza.games.shokofa"));
 			break;
 		case 3:
-			jO.Call<AndroidJavaObject>("setAction", jclass.GetStatic<string>("ACTION_VIEW"));
-			jO.Call<AndroidJavaObject>("setData", Uri.CallStatic<AndroidJavaObject>("parse", "iranapps://app/com.raldaza.games.shokofa?a=comment&r=5"));
-			jO.Call<AndroidJavaObject>("setPackage", "ir.tgbs.android.iranapp");
+			intentObject.Call<AndroidJavaObject>("setAction", jclass.GetStatic<string>("ACTION_VIEW"));
+			intentObject.Call<AndroidJavaObject>("setData", uriClass.CallStatic<AndroidJavaObject>("parse", "iranapps://app/com.raldaza.games.shokofa?a=comment&r=5"));
+			intentObject.Call<AndroidJavaObject>("setPackage", "ir.tgbs.android.iranapp");
 			break;
 		}
 
@@ -114,7 +114,7 @@ public partial class MenuOnline : MonoBehaviour
 		// currentActivity launches the intent.
 		jclass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 		AndroidJavaObject currentActivity = jclass.GetStatic<AndroidJavaObject>("currentActivity");
-		currentActivity.Call("startActivity", jO);
+		currentActivity.Call("startActivity", intentObject);
 
 
 	}
@@ -167,30 +167,30 @@ public partial class MenuOnline : MonoBehaviour
     void intent_bazaar_Rate()
     {
         AndroidJavaClass jclass = new AndroidJavaClass("android.content.Intent");
-        AndroidJavaObject jO = new AndroidJavaObject("android.content.Intent");
-        AndroidJavaClass Uri = new AndroidJavaClass("android.net.Uri");
+        AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
+        AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
 
         switch (GlobalDataScript.store)
         {
             case 1:
-                jO.Call<AndroidJavaObject>("setAction", jclass.GetStatic<string>("ACTION_EDIT"));
-                jO.Call<AndroidJavaObject>("setData", Uri.CallStatic<AndroidJavaObject>("parse", "bazaar://details?id=com.raldaza.games.shokofa"));
-                jO.Call<AndroidJavaObject>("setPackage", "com.farsitel.bazaar");
+                intentObject.Call<AndroidJavaObject>("setAction", jclass.GetStatic<string>("ACTION_EDIT"));
+                intentObject.Call<AndroidJavaObject>("setData", uriClass.CallStatic<AndroidJavaObject>("parse", "bazaar://details?id=com.raldaza.games.shokofa"));
+                intentObject.Call<AndroidJavaObject>("setPackage", "com.farsitel.bazaar");
                 break;
             case 2:
-                jO.Call<AndroidJavaObject>("setAction", jclass.GetStatic<string>("ACTION_VIEW"));
-                jO.Call<AndroidJavaObject>("setData", Uri.CallStatic<AndroidJavaObject>("parse", "myket://comment?id=com.raldaza.games.shokofa"));
+                intentObject.Call<AndroidJavaObject>("setAction", jclass.GetStatic<string>("ACTION_VIEW"));
+                intentObject.Call<AndroidJavaObject>("setData", uriClass.CallStatic<AndroidJavaObject>("parse", "myket://comment?id=com.raldaza.games.shokofa"));
                 break;
             case 3:
-                jO.Call<AndroidJavaObject>("setAction", jclass.GetStatic<string>("ACTION_VIEW"));
-                jO.Call<AndroidJavaObject>("setData", Uri.CallStatic<AndroidJavaObject>("parse", "iranapps://app/com.raldaza.games.shokofa?a=comment&r=5"));
-                jO.Call<AndroidJavaObject>("setPackage", "ir.tgbs.android.iranapp");
+                intentObject.Call<AndroidJavaObject>("setAction", jclass.GetStatic<string>("ACTION_VIEW"));
+                intentObject.Call<AndroidJavaObject>("setData", uriClass.CallStatic<AndroidJavaObject>("parse", "iranapps://app/com.raldaza.games.shokofa?a=comment&r=5"));
+                intentObject.Call<AndroidJavaObject>("setPackage", "ir.tgbs.android.iranapp");
                 break;
         }
 
         jclass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = jclass.GetStatic<AndroidJavaObject>("currentActivity");
-        currentActivity.Call("startActivity", jO);
+        currentActivity.Call("startActivity", intentObject);
 
 
     }

@@ -143,7 +143,7 @@ public partial class MenuOnline : MonoBehaviour
     private static int checkRelod = 0;
     private int countReconnect;
 
-    // UpDAte
+    // Update
     public GameObject must_update_object;
     public GameObject message_obj;
 
@@ -885,15 +885,15 @@ public partial class MenuOnline : MonoBehaviour
         socket.Emit("GtCht", objT);
     }
 
-    public void sendMessage(InputField MessInput)
+    public void sendMessage(InputField messageInput)
     {
-        string tempMessage = clean(MessInput.text);
+        string tempMessage = clean(messageInput.text);
         if (tempMessage.Length > 0)
         {
             long tempDat = OnlineGameControl.timeServer + (int)(OnlineGameControl.timeRunning * 1000);
             chatshow_obj.GetComponent<chatManager>().newMessage(tempMessage, tempDat, "0");
             sendMessageServer(OnlineGameControl.curMatch.idm, tempMessage, tempDat);
-            MessInput.text = "";
+            messageInput.text = "";
         }
     }
 
