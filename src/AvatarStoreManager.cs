@@ -123,7 +123,7 @@ public class AvatarStoreManager : MonoBehaviour
 
     public void CreateButtonplayer(Transform panel, Vector3 position, avatarInfo avatar)
     {
-        instance = Instantiate(items, Vector3.zero, transform.rotation) as GameObject;
+        instance = Instantiate(items, Vector3.zero, transform.rotation);
         // The object name is the avatar id, and ReadAvatarsGender and buyOk find items by it.
         instance.name = avatar.id;
         instance.transform.GetChild(0).GetComponent<Image>().sprite = Resources.Load("Avatar/" + avatar.id, typeof(Sprite)) as Sprite;

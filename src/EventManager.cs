@@ -46,7 +46,7 @@ public class EventManager : MonoBehaviour
 
     public void CreateButtonplayer(Transform panel, Vector3 position, eventItem eventInfo, string idf)
     {
-        instance = Instantiate(items, Vector3.zero, transform.rotation) as GameObject;
+        instance = Instantiate(items, Vector3.zero, transform.rotation);
         // The object name is the event id.
         instance.name = idf;
         instance.transform.GetChild(0).GetChild(0).GetComponent<Text>().text = Fa.faConvert3(eventInfo.title);

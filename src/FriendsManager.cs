@@ -68,7 +68,7 @@ public class FriendsManager : MonoBehaviour
         }
         else
         {
-            cheakusernamefb();
+            refreshSearchButtons();
         }
     }
     /// <summary>
@@ -164,9 +164,8 @@ public class FriendsManager : MonoBehaviour
         if (friends[0] != OnlineGameControl.username)
         {
             instance =
-               GameObject.Instantiate(items, Vector3.zero, transform.rotation)
-               as GameObject;
-            // The row is named after the username. cheakusernamefb later looks the relationship up
+               GameObject.Instantiate(items, Vector3.zero, transform.rotation);
+            // The row is named after the username. refreshSearchButtons later looks the relationship up
             // by this name, so the name must stay equal to friends[0].
             instance.name = friends[0];
 
@@ -255,8 +254,7 @@ public class FriendsManager : MonoBehaviour
         if (friends[0] != OnlineGameControl.username)
         {
             instance =
-               GameObject.Instantiate(items, Vector3.zero, transform.rotation)
-               as GameObject;
+               GameObject.Instantiate(items, Vector3.zero, transform.rotation);
             instance.name = friends[0];
 
             instance.transform.GetChild(3).GetComponent<Text>().text = friends[0];
@@ -327,55 +325,54 @@ public class FriendsManager : MonoBehaviour
     /// lets an action's result show without rebuilding the search, but it depends on each row's
     /// name being the username.
     /// </summary>
-    void cheakusernamefb()
+    void refreshSearchButtons()
     {
         string usern = "";
         if (ListfriSearch.transform.childCount > 0)
         {
 
-            // This loop variable hides the items prefab field inside this loop.
-            foreach (Transform items in ListfriSearch.transform)
+            foreach (Transform row in ListfriSearch.transform)
             {
-                usern = items.gameObject.name;
+                usern = row.gameObject.name;
                 if (OnlineGameControl.Freinds.ContainsKey(usern))
                 {
-                    items.GetChild(12).gameObject.SetActive(true);
-                    items.GetChild(13).gameObject.SetActive(false);
-                    items.GetChild(14).gameObject.SetActive(false);
-                    items.GetChild(15).gameObject.SetActive(false);
-                    items.GetChild(16).gameObject.SetActive(false);
+                    row.GetChild(12).gameObject.SetActive(true);
+                    row.GetChild(13).gameObject.SetActive(false);
+                    row.GetChild(14).gameObject.SetActive(false);
+                    row.GetChild(15).gameObject.SetActive(false);
+                    row.GetChild(16).gameObject.SetActive(false);
                 }
                 else if (OnlineGameControl.reqFreinds.ContainsKey(usern))
                 {
-                    items.GetChild(12).gameObject.SetActive(false);
-                    items.GetChild(13).gameObject.SetActive(true);
-                    items.GetChild(14).gameObject.SetActive(false);
-                    items.GetChild(15).gameObject.SetActive(false);
-                    items.GetChild(16).gameObject.SetActive(false);
+                    row.GetChild(12).gameObject.SetActive(false);
+                    row.GetChild(13).gameObject.SetActive(true);
+                    row.GetChild(14).gameObject.SetActive(false);
+                    row.GetChild(15).gameObject.SetActive(false);
+                    row.GetChild(16).gameObject.SetActive(false);
                 }
                 else if (OnlineGameControl.myreqFreinds.ContainsKey(usern))
                 {
-                    items.GetChild(12).gameObject.SetActive(false);
-                    items.GetChild(13).gameObject.SetActive(false);
-                    items.GetChild(14).gameObject.SetActive(true);
-                    items.GetChild(15).gameObject.SetActive(false);
-                    items.GetChild(16).gameObject.SetActive(false);
+                    row.GetChild(12).gameObject.SetActive(false);
+                    row.GetChild(13).gameObject.SetActive(false);
+                    row.GetChild(14).gameObject.SetActive(true);
+                    row.GetChild(15).gameObject.SetActive(false);
+                    row.GetChild(16).gameObject.SetActive(false);
                 }
                 else if (OnlineGameControl.blockFreinds.ContainsKey(usern))
                 {
-                    items.GetChild(12).gameObject.SetActive(false);
-                    items.GetChild(13).gameObject.SetActive(false);
-                    items.GetChild(14).gameObject.SetActive(false);
-                    items.GetChild(15).gameObject.SetActive(true);
-                    items.GetChild(16).gameObject.SetActive(false);
+                    row.GetChild(12).gameObject.SetActive(false);
+                    row.GetChild(13).gameObject.SetActive(false);
+                    row.GetChild(14).gameObject.SetActive(false);
+                    row.GetChild(15).gameObject.SetActive(true);
+                    row.GetChild(16).gameObject.SetActive(false);
                 }
                 else
                 {
-                    items.GetChild(12).gameObject.SetActive(false);
-                    items.GetChild(13).gameObject.SetActive(false);
-                    items.GetChild(14).gameObject.SetActive(false);
-                    items.GetChild(15).gameObject.SetActive(false);
-                    items.GetChild(16).gameObject.SetActive(true);
+                    row.GetChild(12).gameObject.SetActive(false);
+                    row.GetChild(13).gameObject.SetActive(false);
+                    row.GetChild(14).gameObject.SetActive(false);
+                    row.GetChild(15).gameObject.SetActive(false);
+                    row.GetChild(16).gameObject.SetActive(true);
                 }
             }
 

@@ -51,8 +51,7 @@ public class ShowStateCity : MonoBehaviour
 	    // Cell width is about 3.5 cells across the screen. Example: at a screen width of 1080 that
 	    // is 1080 / 3.5 ≈ 308.6 px, with a fixed height of 100 px. The double literal 3.5 makes
 	    // this floating division, so the width is not truncated.
-	    Vector2 vector = new Vector2((float)(Screen.width / 3.5), 100);
-	    Listbt.GetComponent<GridLayoutGroup>().cellSize = vector;
+	    Listbt.GetComponent<GridLayoutGroup>().cellSize = new Vector2((float)(Screen.width / 3.5), 100);
 	    // The province table has to be filled before the StateDic lookup below.
 	    setDicStateDic();
 	    // Loads the cities for the stored province. An id that matches no case leaves CityDic
@@ -65,10 +64,9 @@ public class ShowStateCity : MonoBehaviour
 	    TextUi[1].text = Fa.faConvert3("شهر را انتخاب کنید");
 	    // Lookups are by key string. StateDic[IDState] throws if IDState is not one of "0" to
 	    // "31".
-	    if (CityDic.ContainsKey(OnlineGameControl.IDCity.ToString()))
+	    if (CityDic.ContainsKey(OnlineGameControl.IDCity))
 	    {
-	      List<string> templist=new List<string>();
-	      templist= CityDic[OnlineGameControl.IDCity.ToString()];
+	      List<string> templist= CityDic[OnlineGameControl.IDCity];
 	      TextUi[3].text = Fa.faConvert(templist[2]);
                 TextUi[2].text = Fa.faConvert(StateDic[OnlineGameControl.IDState]);
 	    }
@@ -3351,53 +3349,53 @@ public class ShowStateCity : MonoBehaviour
    /// </summary>
    public void CreateButtonstate(Transform panel, Vector3 position, string method, string statecityname, string statecityid)
     {
-      GameObject obj1 = new GameObject();
-      obj1.name = statecityname;
+      GameObject button = new GameObject();
+      button.name = statecityname;
       // Assigning transform.parent keeps the world position, so the local position and scale are
       // reset below to put the button inside the grid.
-      obj1.transform.parent = panel;
-      obj1.AddComponent<RectTransform>();
-      obj1.AddComponent<Image>();
-      obj1.AddComponent<Button>();
-      obj1.transform.position = Vector3.zero;
-      obj1.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
-      obj1.GetComponent<RectTransform>().anchoredPosition = Vector3.zero;
-      obj1.GetComponent<RectTransform>().localPosition = Vector3.zero;
+      button.transform.parent = panel;
+      button.AddComponent<RectTransform>();
+      button.AddComponent<Image>();
+      button.AddComponent<Button>();
+      button.transform.position = Vector3.zero;
+      button.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
+      button.GetComponent<RectTransform>().anchoredPosition = Vector3.zero;
+      button.GetComponent<RectTransform>().localPosition = Vector3.zero;
       // The GridLayoutGroup on the parent sets its children's sizes, so this size is replaced by
       // the cell size from Start.
-      obj1.GetComponent<RectTransform>().sizeDelta = new Vector3(Screen.width / 4f, 100, 0);
+      button.GetComponent<RectTransform>().sizeDelta = new Vector3(Screen.width / 4f, 100, 0);
       // This is a dark blue fill. The same colour is used in CreateButtoncity, so both lists look
       // alike.
-      obj1.GetComponent<Image>().color = new Color(0.215686f, 0.32549f, 0.498039f);
+      button.GetComponent<Image>().color = new Color(0.215686f, 0.32549f, 0.498039f);
       // The lambda captures the method parameter. Each button therefore keeps its own id, rather
       // than the loop variable.
-      obj1.GetComponent<Button>().onClick.AddListener(() => { selectbts(method); });
+      button.GetComponent<Button>().onClick.AddListener(() => { selectbts(method); });
      
-      GameObject obj2 = new GameObject();
-      obj2.name = "text";
-      obj2.transform.parent = obj1.transform;
-      obj2.AddComponent<RectTransform>();
-      obj2.AddComponent<Text>();
-      obj2.transform.position = Vector3.zero;
-      obj2.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
+      GameObject label = new GameObject();
+      label.name = "text";
+      label.transform.parent = button.transform;
+      label.AddComponent<RectTransform>();
+      label.AddComponent<Text>();
+      label.transform.position = Vector3.zero;
+      label.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
       // The anchors stretch the label over the whole button. With sizeDelta at -10 it is inset by
       // 5 px on every side.
-      obj2.GetComponent<RectTransform>().anchorMax = new Vector2(1, 1);
-      obj2.GetComponent<RectTransform>().anchorMin = new Vector2(0, 0);
-      obj2.GetComponent<RectTransform>().pivot = new Vector2(0.5f, 0.5f);
-      obj2.GetComponent<RectTransform>().anchoredPosition = Vector3.zero;
-      obj2.GetComponent<RectTransform>().localPosition = Vector3.zero;
-      obj2.GetComponent<RectTransform>().sizeDelta = new Vector3(-10, -10, 0);
-      obj2.GetComponent<Text>().font = uifont;
+      label.GetComponent<RectTransform>().anchorMax = new Vector2(1, 1);
+      label.GetComponent<RectTransform>().anchorMin = new Vector2(0, 0);
+      label.GetComponent<RectTransform>().pivot = new Vector2(0.5f, 0.5f);
+      label.GetComponent<RectTransform>().anchoredPosition = Vector3.zero;
+      label.GetComponent<RectTransform>().localPosition = Vector3.zero;
+      label.GetComponent<RectTransform>().sizeDelta = new Vector3(-10, -10, 0);
+      label.GetComponent<Text>().font = uifont;
       // Best fit shrinks long names, down to 10 pt, instead of cutting them off. Names go up to 35
       // pt.
-      obj2.GetComponent<Text>().resizeTextForBestFit = true;
-      obj2.GetComponent<Text>().resizeTextMaxSize = 35;
-      obj2.GetComponent<Text>().resizeTextMinSize = 10;
-      obj2.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
-      obj2.GetComponent<Text>().color = new Color(1f, 1f, 1f);
+      label.GetComponent<Text>().resizeTextForBestFit = true;
+      label.GetComponent<Text>().resizeTextMaxSize = 35;
+      label.GetComponent<Text>().resizeTextMinSize = 10;
+      label.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
+      label.GetComponent<Text>().color = new Color(1f, 1f, 1f);
       //This Sets the color of the Text Component
-      obj2.GetComponent<Text>().GetComponent<Text>().text = statecityname;        
+      label.GetComponent<Text>().text = statecityname;        
         //Sets the Text in the Text Component
 
     }
@@ -3408,42 +3406,42 @@ public class ShowStateCity : MonoBehaviour
    /// </summary>
    public void CreateButtoncity(Transform panel, Vector3 position, string method, string statecityname, string statecityid)
    {
-     GameObject obj1 = new GameObject();
-     obj1.name = statecityname;
-     obj1.transform.parent = panel;
-     obj1.AddComponent<RectTransform>();
-     obj1.AddComponent<Image>();
-     obj1.AddComponent<Button>();
+     GameObject button = new GameObject();
+     button.name = statecityname;
+     button.transform.parent = panel;
+     button.AddComponent<RectTransform>();
+     button.AddComponent<Image>();
+     button.AddComponent<Button>();
      // position is applied here but then overridden by the localPosition reset, and by the grid.
-     obj1.transform.position = position;
-     obj1.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
-     obj1.GetComponent<RectTransform>().anchoredPosition = new Vector2(0,0);
-     obj1.GetComponent<RectTransform>().localPosition = Vector3.zero;
-     obj1.GetComponent<RectTransform>().sizeDelta = new Vector2(Screen.width/4f,100);
-     obj1.GetComponent<Image>().color = new Color(0.215686f, 0.32549f, 0.498039f);
-     obj1.GetComponent<Button>().onClick.AddListener(() => { selectbtc(method); });
+     button.transform.position = position;
+     button.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
+     button.GetComponent<RectTransform>().anchoredPosition = new Vector2(0,0);
+     button.GetComponent<RectTransform>().localPosition = Vector3.zero;
+     button.GetComponent<RectTransform>().sizeDelta = new Vector2(Screen.width/4f,100);
+     button.GetComponent<Image>().color = new Color(0.215686f, 0.32549f, 0.498039f);
+     button.GetComponent<Button>().onClick.AddListener(() => { selectbtc(method); });
 
-     GameObject obj2 = new GameObject();
-     obj2.name = "text";
-     obj2.transform.parent = obj1.transform;
-     obj2.AddComponent<RectTransform>();
-     obj2.AddComponent<Text>();
-     obj2.transform.position = position;
-     obj2.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
-     obj2.GetComponent<RectTransform>().anchorMax = new Vector2(1, 1);
-     obj2.GetComponent<RectTransform>().anchorMin = new Vector2(0, 0);
-     obj2.GetComponent<RectTransform>().pivot = new Vector2(0.5f, 0.5f);
-     obj2.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, 0, 0);
-     obj2.GetComponent<RectTransform>().localPosition = Vector3.zero;
-     obj2.GetComponent<RectTransform>().sizeDelta = new Vector2(-10, -10);
-     obj2.GetComponent<Text>().font = uifont;
-     obj2.GetComponent<Text>().resizeTextForBestFit = true;
-     obj2.GetComponent<Text>().resizeTextMaxSize = 35;
-     obj2.GetComponent<Text>().resizeTextMinSize = 10;
-     obj2.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
-     obj2.GetComponent<Text>().color = new Color(1f, 1f, 1f);
+     GameObject label = new GameObject();
+     label.name = "text";
+     label.transform.parent = button.transform;
+     label.AddComponent<RectTransform>();
+     label.AddComponent<Text>();
+     label.transform.position = position;
+     label.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
+     label.GetComponent<RectTransform>().anchorMax = new Vector2(1, 1);
+     label.GetComponent<RectTransform>().anchorMin = new Vector2(0, 0);
+     label.GetComponent<RectTransform>().pivot = new Vector2(0.5f, 0.5f);
+     label.GetComponent<RectTransform>().anchoredPosition = new Vector3(0, 0, 0);
+     label.GetComponent<RectTransform>().localPosition = Vector3.zero;
+     label.GetComponent<RectTransform>().sizeDelta = new Vector2(-10, -10);
+     label.GetComponent<Text>().font = uifont;
+     label.GetComponent<Text>().resizeTextForBestFit = true;
+     label.GetComponent<Text>().resizeTextMaxSize = 35;
+     label.GetComponent<Text>().resizeTextMinSize = 10;
+     label.GetComponent<Text>().alignment = TextAnchor.MiddleCenter;
+     label.GetComponent<Text>().color = new Color(1f, 1f, 1f);
      //This Sets the color of the Text Component
-     obj2.GetComponent<Text>().GetComponent<Text>().text = statecityname;       
+     label.GetComponent<Text>().text = statecityname;       
      //Sets the Text in the Text Component
 
    }
@@ -3493,10 +3491,9 @@ public class ShowStateCity : MonoBehaviour
     public void selectbtc(string id)
     {
         GetComponent<MenuOnline>().playSount(2);
-      List<string> templist=new List<string>();
       // This reads the shared CityDic. If getcity ran for another province after the list was
       // built, this key may point at a different city, or be missing.
-      templist = CityDic[id];
+      List<string> templist = CityDic[id];
         if (!OnlineGameControl.updateCity)
         {
              OnlineGameControl.IDCity = id;
@@ -3594,9 +3591,7 @@ public class ShowStateCity : MonoBehaviour
     public string getstate(string state)
     {
         setDicStateDic();
-      string str=   Fa.faConvert(StateDic[state]);
-
-        return str;
+        return Fa.faConvert(StateDic[state]);
     }
 
     /// <summary>
@@ -3606,14 +3601,9 @@ public class ShowStateCity : MonoBehaviour
     public string getcity(string state,string city)
     {
         setDicCity(state);
-        List<string> TempList = new List<string>();
         // Throws KeyNotFoundException if city does not exist in that province, for example when
         // the index is past the province's last city.
-        TempList= CityDic[city];
-        string str = Fa.faConvert(TempList[2]);
-
-
-        TempList = new List<string>();
-        return str;
+        List<string> TempList = CityDic[city];
+        return Fa.faConvert(TempList[2]);
     }
 }

@@ -107,8 +107,7 @@ public class chatManager : MonoBehaviour
         }
         else
         {
-            var ts = dateShow(date);
-            clb.childTextTime.text = ts;
+            clb.childTextTime.text = dateShow(date);
         }
 
 

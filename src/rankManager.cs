@@ -205,7 +205,7 @@ public class RankManager : MonoBehaviour {
     /// </summary>
     public void CreateButtonplayer(Transform panel, Vector3 position, List<string> ranks, int idf)
     {
-        instance = (GameObject)Instantiate(items, Vector3.zero, this.transform.rotation);
+        instance = Instantiate(items, Vector3.zero, this.transform.rotation);
         instance.name = ranks[1]; 
         if (ranks[1] == OnlineGameControl.username)
         {

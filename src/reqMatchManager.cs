@@ -86,7 +86,7 @@ public class ReqMatchManager : MonoBehaviour
         // The local player's own entry is skipped, so no card is created for it.
         if (friends[0] != OnlineGameControl.username)
         {
-            instance = (GameObject)Instantiate(items, Vector3.zero, this.transform.rotation);
+            instance = Instantiate(items, Vector3.zero, this.transform.rotation);
             instance.name = friends[0];
             instance.transform.GetChild(3).GetComponent<Text>().text = friends[0];
             instance.transform.GetChild(1).GetComponent<Image>().sprite = Resources.Load("Avatar/" + friends[1], typeof(Sprite)) as Sprite;

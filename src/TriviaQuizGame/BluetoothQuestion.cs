@@ -303,7 +303,7 @@ namespace TriviaQuizGame {
             // Only player 1 picks and sends questions. The other device stays on this screen until
             // the controller moves it on.
             if (BluetoothController.playerNum == 1) {
-                StartCoroutine(nestStep("start"));
+                StartCoroutine(nextStep("start"));
             }
             Adivery.Configure("YOUR_ADIVERY_APP_ID");
             // A banner is created and subscribed here, then showBannerStandard replaces it with a
@@ -423,7 +423,7 @@ namespace TriviaQuizGame {
         void sendIds(string allId) {
             coiGem.sendStringBluetooth("idqs>" + allId+">"+GlobalDataScript.verBluetooth.ToString()+">");
             BluetoothController.step = 5;
-            StartCoroutine(nestStep("waitGameplay"));
+            StartCoroutine(nextStep("waitGameplay"));
 
         }
 
@@ -431,7 +431,7 @@ namespace TriviaQuizGame {
         /// Coroutine for the two timed phases of the host's flow, chosen by the string s. Any
         /// unknown value does nothing.
         /// </summary>
-        IEnumerator nestStep(string s) {
+        IEnumerator nextStep(string s) {
             switch (s) {
                 case "start":
                     // This two-second delay runs before the XML load and the first send over the
